@@ -1,0 +1,28 @@
+using Dallanix.Core;
+using Dallanix.Core.Helpers;
+using Dallanix.CoreV2;
+using Dallanix.Data.Interfaces;
+using Dallanix.ObjectModel;
+using LinqKit;
+using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
+using FAConstants = Dallanix.Const.Constants;
+
+namespace Dallanix.Data.Handlers
+{
+    public class BookOfAccountDataHandler : DataHandler<BookOfAccount>, IBookOfAccountDataHandler
+    {
+        private InvoicingEntities _db;
+        private ChartOfAccountDataHandler _chartOfAccountHandler;
+        /// <summary>
+        /// The context must be an InvoicingEntities instance, since the cast throws
+        /// InvalidCastException for any other adapter.
+        /// </summary>
+        public BookOfAccountDataHandler(IObjectContextAdapter db, ChartOfAccountDataHandler chartOfAccountHandler) : base(db)
+        {
+            _db = (InvoicingEntities)db;
+            _chartOfAccountHandler = chartOfAccountHandler;
+        }
+
+    }
+}

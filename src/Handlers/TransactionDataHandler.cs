@@ -1,0 +1,23 @@
+using Dallanix.CoreV2;
+using Dallanix.Data.Interfaces;
+using Dallanix.ObjectModel;
+using LinqKit;
+using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
+using FAConstants = Dallanix.Const.Constants;
+namespace Dallanix.Data.Handlers
+{
+    public class TransactionDataHandler : DataHandler<JournalEntry>, ITransactionDataHandler
+    {
+        private InvoicingEntities _db;
+
+        /// <summary>
+        /// Throws InvalidCastException unless the adapter passed in is an InvoicingEntities
+        /// context.
+        /// </summary>
+        public TransactionDataHandler(IObjectContextAdapter db) : base(db)
+        {
+            _db = (InvoicingEntities)db;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Dallanix.ObjectModel;
+using LinqKit;
+using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
+using FAConstants = Dallanix.Const.Constants;
+namespace Dallanix.Data.Handlers
+{
+    public class TrialBalanceDataHandler : DataHandler<ChartOfAccount>
+    {
+        private InvoicingEntities _db;
+
+        /// <summary>
+        /// The adapter must be an InvoicingEntities context, or this cast throws.
+        /// </summary>
+        public TrialBalanceDataHandler(IObjectContextAdapter db) : base(db)
+        {
+            _db = (InvoicingEntities)db;
+        }
+    }
+}

@@ -1,0 +1,103 @@
+using Core.Interface;
+using Dallanix.Data.MongoDocumentModels;
+using Dallanix.Data.Exceptions;
+using MongoDB.Driver;
+using System.Linq;
+using System;
+using Microsoft.Practices.EnterpriseLibrary.Logging;
+
+namespace Dallanix.Data.Handlers
+{
+    /// <summary>
+    /// Stores one UserSetting document per company and user pair.
+    /// </summary>
+    public class UserSettingMongoDataHandler
+    {
+        IMongoDBContext _context = null;
+        public void Dispose()
+        {
+            ((System.IDisposable)_context).Dispose();
+        }
+        public UserSettingMongoDataHandler(IMongoDBContext db)
+        {
+            _context = db;
+        }
+
+        public IMongoDBContext Context()
+        {
+            return _context;
+        }
+        public bool SaveSettings(UserSetting userSetting)
+        {
+            try
+            {
+                var settingCollection = _context.Database.GetCollection<UserSetting>(MongoDBCollection.UserSettingsCollection.ToString());
+                settingCollection.InsertOne(userSetting);
+
+                // Every call below disposes the shared context, so one handler instance serves a
+                // single operation only.
+                this.Dispose();
+                return true;
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
+        }
+
+        public bool ReplaceSettings(UserSetting userSetting)
+        {
+            try
+            {
+                var settingCollection = _context.Database.GetCollection<UserSetting>(MongoDBCollection.UserSettingsCollection.ToString());
+                var filter = Builders<UserSetting>.Filter.Eq(eq => eq.CompanyId, userSetting.CompanyId) & Builders<UserSetting>.Filter.Eq(eq => eq.UserId, userSetting.UserId);
+                // Upsert inserts when no document matches, and then MatchedCount is 0, so a first
+                // save returns false even though it succeeded.
+                var replaceResult = settingCollection.ReplaceOne(filter, userSetting, new UpdateOptions() { IsUpsert = true });
+                this.Dispose();
+                if (replaceResult.MatchedCount == 1)
+                {
+                    return true;
+                }
+                return false;
+            }
+            catch (System.Exception ex)
+            {
+                Logger.Write(ex.ToString());
+                throw new FlowDataException(DataExceptionCode.CreateUpdateError, "Replace into Mongo UserSettingsCollection Failed with error : " + ex.ToString(), ex);
+            }
+
+        }
+
+        public UserSetting FindSettings(long companyId, long userId)
+        {
+            var settingCollection = _context.Database.GetCollection<UserSetting>(MongoDBCollection.UserSettingsCollection.ToString());
+            var filter = Builders<UserSetting>.Filter.Eq(eq => eq.CompanyId, companyId) & Builders<UserSetting>.Filter.Eq(eq => eq.UserId, userId);
+            // The query is built before disposal but only runs on the next line, against the
+            // disposed context.
+            this.Dispose();
+            // FirstOrDefault returns null when the user has no settings and the first match if
+            // duplicates exist.
+            return settingCollection.Find(filter).FirstOrDefault();
+        }
+
+        public UserSetting SetDefaultSettings(long companyId, long userId)
+        {
+            try
+            {
+                var userSetting = new UserSetting();
+                userSetting.CompanyId = companyId;
+                userSetting.UserId = userId;
+
+                // The save result is ignored, so the returned object may not have been stored.
+                this.SaveSettings(userSetting);
+                return userSetting;
+            }
+            catch (System.Exception ex)
+            {
+                // Only the message is rethrown; the original type and stack trace are lost.
+                throw new System.Exception(ex.Message);
+            }
+        }
+    }
+}
