@@ -1,9 +1,5 @@
-using Dallanix.Core.ExtensionMethods;
-using Dallanix.Core.Util;
-using Dallanix.Data.ExtensionMethods;
 using Dallanix.Data.Interfaces.Document;
 using Dallanix.Data.Mongo;
-using Dallanix.Data.Util;
 using MongoDB.Bson;
 using MongoDB.Bson.Serialization.Attributes;
 using System;

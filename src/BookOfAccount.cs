@@ -1,5 +1,3 @@
-using Dallanix.Core.Constants;
-using Dallanix.Core.Util;
 using Dallanix.Data.Interfaces.MongoDocument;
 using Dallanix.Data.Models.Mongo;
 using Dallanix.Data.Mongo;

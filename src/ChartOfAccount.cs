@@ -1,11 +1,9 @@
-using Dallanix.Core.Constants;
 using Dallanix.Data.Models;
 using MongoDB.Bson.Serialization.Attributes;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using static Dallanix.Core.Constants.ErrorConstants;
 
 namespace Dallanix.Data
 {

@@ -376,7 +376,7 @@ namespace Dallanix.Data
         {
             // Reads the company preferences, so _currentCompany and its CompanyPreferences must be
             // non-null.
-            int runningType = _currentCompany.CompanyPreferences.RunningNumberType;
+            int runningType = (int)_currentCompany.CompanyPreferences.RunningNumberType;
             List<Object> results = new List<object>();
             foreach (var receipt in receipts)
             {
@@ -742,7 +742,7 @@ namespace Dallanix.Data
     {
         public static List<object> ToPairItemJson(this IEnumerable<ExpenseList> expenses, Company _currentCompany)
         {
-            int runningType = _currentCompany.CompanyPreferences.RunningNumberType;
+            int runningType = (int)_currentCompany.CompanyPreferences.RunningNumberType;
             List<Object> results = new List<object>();
             foreach (var expense in expenses)
             {
@@ -917,7 +917,7 @@ namespace Dallanix.Data
     {
         public static List<object> ToPairItemJson(this IEnumerable<Invoice> invoices, Company _currentCompany)
         {
-            int runningType = _currentCompany.CompanyPreferences.RunningNumberType;
+            int runningType = (int)_currentCompany.CompanyPreferences.RunningNumberType;
             List<Object> results = new List<object>();
             foreach (var invoice in invoices)
             {

@@ -4,7 +4,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Dallanix.Data
 {
-    using ComponentModel;
+    using System.ComponentModel;
     /// <summary>
     /// Payroll employee of one company.
     /// </summary>

@@ -9,9 +9,7 @@ using Dallanix.Data;
 
 namespace Dallanix.Data
 {
-    using ComponentModel;
-    using Dallanix.Core;
-    using Dallanix.Constants.Enumeration;
+    using System.ComponentModel;
 
     public class ExpenseCategory : ICategory
     {

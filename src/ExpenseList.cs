@@ -4,16 +4,14 @@ using Dallanix.Data.Interfaces.Document;
 using Dallanix.Data.Interfaces;
 using Dallanix.Data.Mongo;
 using System.ComponentModel.DataAnnotations.Schema;
-using Dallanix.Constants.Enumeration;
 using Dallanix.Data.Models;
 using Core;
 using Core.HtmHelpers;
 using System.ComponentModel.DataAnnotations;
-using Dallanix.Data.Interfaces.Common;
 
 namespace Dallanix.Data
 {
-    using ComponentModel;
+    using System.ComponentModel;
     /// <summary>
     /// An expense document, also used as one side in matching. It is shown through GetNameValue and
     /// ToJSON.
@@ -104,6 +102,8 @@ namespace Dallanix.Data
         public virtual Company Company { get; set; }
         [ForeignKey("VendorCompanyId")]
         public virtual Company VendorCompany { get; set; }
+        [NotMapped]
+        public ExpenseVendor Vendor { get; set; }
         [ForeignKey("ExpenseCategoryId")]
         public virtual ExpenseCategory ExpenseCategory { get; set; }
         public virtual Gallery Gallery { get; set; }

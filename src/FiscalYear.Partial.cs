@@ -1,6 +1,4 @@
 using Dallanix.Data;
-using Dallanix.Constants.Enumeration;
-using Dallanix.Constants;
 using Dallanix.Data.Interfaces;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -1,5 +1,4 @@
 using Core;
-using Core.CustomExceptions;
 using Core.Util;
 using System;
 

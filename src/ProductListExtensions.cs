@@ -1,5 +1,4 @@
 using Core;
-using Core.CustomExceptions;
 using Core.Extensions;
 using Dallanix.Data.Models;
 using System;

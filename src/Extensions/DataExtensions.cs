@@ -5,8 +5,6 @@ namespace Dallanix.Data.Extensions {
   using System.Resources;
   using DynamicLINQ;
   using Dallanix.Data.Resources;
-  using Dallanix.Data.ServiceContexts;
-  using Dallanix.Data.ViewModels;
 
   /// <summary>
   /// Data Extensions LINQ BIGGGGGG!
@@ -331,7 +329,7 @@ namespace Dallanix.Data.Extensions {
     /// <param name="predicate2">PublishedOn predicate</param>
     /// <param name="predicate3">DueDate predicate</param>
     /// <returns>IQueryable.</returns>
-    public static IQueryable<TSource> DynamicWhereDateType<TSource>(this IQueryable<TSource> source, DateType dateType, System.Func<object, object> predicate, System.Func<object, object> predicate2, System.Func<object, object> predicate3, System.Func<object, object> predicate4) {
+    public static IQueryable<TSource> DynamicWhereDateType<TSource>(this IQueryable<TSource> source, DateType dateType, System.Func<dynamic, dynamic> predicate, System.Func<dynamic, dynamic> predicate2 = null, System.Func<dynamic, dynamic> predicate3 = null, System.Func<dynamic, dynamic> predicate4 = null) {
       // Same selection as WhereDateType, applied through DynamicWhere.
       switch (dateType) {
         case DateType.PublishedOn:
@@ -469,7 +467,7 @@ namespace Dallanix.Data.Extensions {
     /// <param name="keySelector2">PublishedOn key selector</param>
     /// <param name="keySelector3">DueDate key selector</param>
     /// <returns>IOrderedQueryable.</returns>
-    public static IQueryable DynamicOrderByDateTypeDescending<TSource>(this IQueryable<TSource> source, DateType dateType, System.Func<object, object> keySelector, System.Func<object, object> keySelector2, System.Func<object, object> keySelector3) {
+    public static IOrderedQueryable<TSource> DynamicOrderByDateTypeDescending<TSource>(this IQueryable<TSource> source, DateType dateType, System.Func<dynamic, dynamic> keySelector, System.Func<dynamic, dynamic> keySelector2, System.Func<dynamic, dynamic> keySelector3 = null) {
       switch (dateType) {
         case DateType.PublishedOn:
           if (keySelector2 != null) {

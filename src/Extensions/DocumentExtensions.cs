@@ -15,7 +15,7 @@ using Dallanix.Data.Mongo;
 using Dallanix.Data.Resources;
 using MongoDB.Bson;
 using MongoDB.Driver;
-using CompanyPreferences = Dallanix.Data.Models.CompanyPreferences;
+using CompanyPreferences = Dallanix.Data.CompanyPreferences;
 
 namespace Dallanix.Data.Extensions
 {
@@ -118,7 +118,7 @@ namespace Dallanix.Data.Extensions
             }
         }
 
-        public static string GetDocumentTemplateView(this Models.Company CurrentCompany)
+        public static string GetDocumentTemplateView(this Company CurrentCompany)
         {
             string InvFile = "";
             // Only the A5 template gets its own partial. Every other template value uses the
@@ -134,7 +134,7 @@ namespace Dallanix.Data.Extensions
             return "~/Views/Invoice/" + InvFile + ".cshtml";
         }
 
-        public static string GetTemplateSheetView(this Models.Company CurrentCompany)
+        public static string GetTemplateSheetView(this Company CurrentCompany)
         {
             // The packing slip view is fixed and does not depend on the company's preferences.
             var templateView = "~/Views/TemplateSheet/_PackingSlipA4.cshtml";
@@ -145,7 +145,7 @@ namespace Dallanix.Data.Extensions
         /// The returned int is a paper-kind code for the print layer. A4 and the e template share
         /// one code, A5 has another, and anything else falls to the last.
         /// </summary>
-        public static int GetDocumentTemplatePaperKind(this Models.Company CurrentCompany)
+        public static int GetDocumentTemplatePaperKind(this Company CurrentCompany)
         {
             if (CurrentCompany.CompanyPreferences.DocumentTemplates == DocumentTemplates.Template_A4 || CurrentCompany.CompanyPreferences.DocumentTemplates == DocumentTemplates.Template_e)
             {
@@ -532,7 +532,7 @@ namespace Dallanix.Data.Extensions
             return a;
         }
 
-        public static DateTime? GetRunningModifiedOn(this Type entityType, Models.CompanyPreferences companyPreferences)
+        public static DateTime? GetRunningModifiedOn(this Type entityType, CompanyPreferences companyPreferences)
         {
             DateTime? runningModifiedOn;
             // Each document type has its own running-number timestamp. ExpenseList and

@@ -1,6 +1,5 @@
 using Core.Enum;
 using Core.Util;
-using Dallanix.Data.Extensions.DataHelper.Instance;
 using Dallanix.Data.Models;
 using StackExchange.Redis;
 using System;
@@ -727,7 +726,7 @@ namespace Dallanix.Data.Extensions
                         // increase and decrease entries count, and the prefix and running type are
                         // not checked.
                         ProductInventory doc = db.ProductInventory.Where(doc => doc.CompanyId == CurrentCompany.Id
-                               && (doc.Type == StockAdjustType.StockDecreased || doc.Type == StockAdjustType.StockIncreased) && !doc.IsDelete
+                               && (doc.Type == InventoryType.StockDecreased || doc.Type == InventoryType.StockIncreased) && !doc.IsDelete
                                && doc.PublishedOn.Month == _month && doc.PublishedOn.Year == _year)
                                .OrderByDescending(ob => ob.Id)
                                .FirstOrDefault();

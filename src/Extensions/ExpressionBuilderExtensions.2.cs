@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using Dallanix.Data;
-using Dallanix.Data.Entities;
-using static Dallanix.Data.Enums;
 
 namespace Dallanix.Data.Extensions
 {

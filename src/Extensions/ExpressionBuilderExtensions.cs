@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace Dallanix.Data.Extensions
 {
-    public static class ExpressionBuilderExtensions
+    public static partial class ExpressionBuilderExtensions
     {
         #region Data Filtering
 
@@ -128,7 +128,7 @@ namespace Dallanix.Data.Extensions
                     // the main predicate and filter out every row, so only groups that received
                     // conditions are joined, and they are always joined with And.
                     if (_groupPredicate != null && _groupPredicate.Body.ToString() != "False")
-                        _predicate.And(_groupPredicate.Expand());
+                        _predicate.And((Expression<Func<T, bool>>)_groupPredicate.Expand());
                 }
                 else
                 {

@@ -97,7 +97,7 @@ namespace Dallanix.Data.Extensions
             if(_isDebug)
             {
                 // In debug mode the lookup goes to the local MediaFolder path instead of S3.
-                imgPath = ConfigurationManager.AppSettings["MediaFolder"] + imgPath;
+                imgPath = System.Configuration.ConfigurationManager.AppSettings["MediaFolder"] + imgPath;
             }
             var imgUrl = _mediaPath + "expense/images/";
             var thumbUrl = imgUrl + "thumbs/";

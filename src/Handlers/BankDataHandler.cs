@@ -1,4 +1,3 @@
-using Dallanix.Data.CommonClass.ResponseModel;
 using Dallanix.Data.Exceptions;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,7 @@
-using Dallanix.Core.Services;
-using Dallanix.CoreV2;
 using Dallanix.Data.Interfaces;
 using MongoDB.Bson;
 using MongoDB.Driver;
 using MongoDB.Driver.Core;
-using MongoDB.Driver.Core.Authentication;
 using MongoDB.Driver.Core.Clusters;
 using MongoDB.Driver.Core.Configuration;
 using MongoDB.Driver.Core.Connections;
@@ -15,7 +12,6 @@ using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
 using System.Linq;
 using MongoDB.Driver.GridFS;
-using Dallanix.ObjectModel;
 
 namespace Dallanix.Data.Handlers
 {

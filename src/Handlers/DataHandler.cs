@@ -1,4 +1,3 @@
-using Dallanix.Data.CommonClass.ResponseModel;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;

@@ -134,9 +134,9 @@ namespace Dallanix.Data.Handlers
                 paginatedList = query.ToList();
             }
 
-            var mapper = new List<DocumentModel<IDocument, Mongo.IMongoDocument>>();
+            var mapper = new List<DocumentModel<IDocument, Dallanix.Data.Mongo.IMongoDocument>>();
             mapper.AddRange(paginatedList.Select(a =>
-                new DocumentModel<IDocument, Mongo.IMongoDocument>()
+                new DocumentModel<IDocument, Dallanix.Data.Mongo.IMongoDocument>()
                 {
                     Current = a
                 }));
@@ -207,9 +207,9 @@ namespace Dallanix.Data.Handlers
                 paginatedList = query.ToList();
             }
 
-            var mapper = new List<DocumentModel<IDocument, Mongo.IMongoDocument>>();
+            var mapper = new List<DocumentModel<IDocument, Dallanix.Data.Mongo.IMongoDocument>>();
             mapper.AddRange(paginatedList.Select(a =>
-                new DocumentModel<IDocument, Mongo.IMongoDocument>()
+                new DocumentModel<IDocument, Dallanix.Data.Mongo.IMongoDocument>()
                 {
                     Current = a
                 }));
@@ -284,9 +284,9 @@ namespace Dallanix.Data.Handlers
                 paginatedList = await query.ToListAsync(ct);
             }
 
-            var mapper = new List<DocumentModel<IDocument, Mongo.IMongoDocument>>();
+            var mapper = new List<DocumentModel<IDocument, Dallanix.Data.Mongo.IMongoDocument>>();
             mapper.AddRange(paginatedList.Select(a =>
-                new DocumentModel<IDocument, Mongo.IMongoDocument>()
+                new DocumentModel<IDocument, Dallanix.Data.Mongo.IMongoDocument>()
                 {
                     Current = a
                 }));
@@ -358,9 +358,9 @@ namespace Dallanix.Data.Handlers
                 paginatedList = await query.ToListAsync(ct);
             }
 
-            var mapper = new List<DocumentModel<IDocument, Mongo.IMongoDocument>>();
+            var mapper = new List<DocumentModel<IDocument, Dallanix.Data.Mongo.IMongoDocument>>();
             mapper.AddRange(paginatedList.Select(a =>
-                new DocumentModel<IDocument, Mongo.IMongoDocument>()
+                new DocumentModel<IDocument, Dallanix.Data.Mongo.IMongoDocument>()
                 {
                     Current = a
                 }));
@@ -477,9 +477,9 @@ namespace Dallanix.Data.Handlers
                 paginatedList = query.ToList();
             }
 
-            var mapper = new List<DocumentModel<IDocument, Mongo.IMongoDocument>>();
+            var mapper = new List<DocumentModel<IDocument, Dallanix.Data.Mongo.IMongoDocument>>();
             mapper.AddRange(paginatedList.Select(a =>
-                new DocumentModel<IDocument, Mongo.IMongoDocument>()
+                new DocumentModel<IDocument, Dallanix.Data.Mongo.IMongoDocument>()
                 {
                     Current = a
                 }));

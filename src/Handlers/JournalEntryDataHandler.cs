@@ -1,11 +1,8 @@
-using Dallanix.CoreV2;
 using Dallanix.Data.Interfaces;
-using Dallanix.ObjectModel;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
 using System.Linq;
-using FAConstants = Dallanix.Const.Constants;
 namespace Dallanix.Data.Handlers
 {
     public class JournalEntryDataHandler : DataHandler<JournalEntry>, IJournalEntryDataHandler

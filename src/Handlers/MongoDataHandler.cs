@@ -224,5 +224,10 @@ namespace Dallanix.Data.Handlers
 
             return collection.Find(_filter);
         }
+
+        public DeleteResult DeleteMany(FilterDefinition<TDocument> filter)
+        {
+            return _context.Database.GetCollection<TDocument>(_dbCollectionName).DeleteMany(filter);
+        }
     }
 }

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dallanix.Data.Exceptions;
 using Dallanix.Data.Models.PayrollModels;
-using Dallanix.Data.Models.Payroll;
 
 namespace Dallanix.Data.Handlers
 {

@@ -1,7 +1,6 @@
 using Core;
 using Core.Interface;
 using Dallanix.Data.MongoDocumentModels;
-using Dallanix.Data.MongoDocumentModels.DocumentStatus;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using MongoDB.Driver;
 

@@ -1,10 +1,7 @@
-using Dallanix.CoreV2;
 using Dallanix.Data.Interfaces;
-using Dallanix.ObjectModel;
 using LinqKit;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
-using FAConstants = Dallanix.Const.Constants;
 namespace Dallanix.Data.Handlers
 {
     public class TransactionDataHandler : DataHandler<JournalEntry>, ITransactionDataHandler

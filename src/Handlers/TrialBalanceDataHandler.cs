@@ -1,8 +1,6 @@
-using Dallanix.ObjectModel;
 using LinqKit;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
-using FAConstants = Dallanix.Const.Constants;
 namespace Dallanix.Data.Handlers
 {
     public class TrialBalanceDataHandler : DataHandler<ChartOfAccount>

@@ -1,4 +1,3 @@
-using Dallanix.Data.Handlers.ElasticSearch;
 using Dallanix.Data.Handlers.Documents;
 
 namespace Dallanix.Data.Interfaces

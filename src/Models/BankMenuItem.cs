@@ -1,5 +1,3 @@
-using Core.Common;
-using Core.Common.Exceptions;
 using MongoDB.Bson;
 using MongoDB.Bson.Serialization.Attributes;
 

@@ -131,7 +131,7 @@ namespace Dallanix.Data.Models
         /// runtime only.
         /// </summary>
         [NotMapped]
-        public List<Tuple<IDocument, Mongo.IMongoDocument>> RefDocuments { get; set; }
+        public List<Tuple<IDocument, Dallanix.Data.Mongo.IMongoDocument>> RefDocuments { get; set; }
 
         /// <summary>
         /// Settable here, whereas CashInvoice derives StatusInt from its Status enum.

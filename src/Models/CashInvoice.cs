@@ -330,7 +330,7 @@ namespace Dallanix.Data.Models
 
         public List<DocumentReference> ReferencedByMe { get; set; }
 
-        public List<Tuple<IDocument, Mongo.IMongoDocument>> RefDocuments { get; set; }
+        public List<Tuple<IDocument, Dallanix.Data.Mongo.IMongoDocument>> RefDocuments { get; set; }
 
         /// <summary>
         /// Read-only and derived from Status, so it always matches the stored enum.

@@ -2,7 +2,6 @@ namespace Dallanix.Data.Models
 {
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
-    using static Dallanix.Data.Models.Company;
 
     /// <summary>
     /// Join row between a company and a product category; the two ids together form the key, so one

@@ -2,7 +2,6 @@ namespace Dallanix.Data.Models
 {
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
-    using static Dallanix.Data.Models.Company;
 
     /// <summary>
     /// Join row between a company and a product unit; the pair of ids is the key, so the same unit

@@ -120,7 +120,7 @@ namespace Dallanix.Data.Models
         public List<DocumentReference> ReferencedByMe { get; set; }
 
         [NotMapped]
-        public List<Tuple<IDocument, Mongo.IMongoDocument>> RefDocuments { get; set; }
+        public List<Tuple<IDocument, Dallanix.Data.Mongo.IMongoDocument>> RefDocuments { get; set; }
 
         /// <summary>
         /// Casts the ExpenseStatus enum to its underlying int.

@@ -1,6 +1,5 @@
 using Dallanix.Data.Interfaces.MongoDocument;
 using Dallanix.Data.Models;
-using Dallanix.Data.Utility;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,5 +1,4 @@
 using Dallanix.Data.Models;
-using Dallanix.Data.Utility;
 using Dallanix.Data.Interfaces.MongoDocument;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Dallanix.Data.Models;
-using Dallanix.Data.Utility;
 using System.Collections.Generic;
 
 namespace Dallanix.Data.Models

@@ -270,7 +270,7 @@ namespace Dallanix.Data.Models
         public string ProfileImage { get; set; }
         public string Title { get; set; }
         public string Code { get; set; }
-        public Custom.GenderPrefix Prefix { get; set; }
+        public GenderPrefix Prefix { get; set; }
         public string Email { get; set; }
         public string EmployerAccountNumber { get; set; }
         public string EmployerAccountBranch { get; set; }

@@ -51,7 +51,7 @@ namespace Dallanix.Data.Models
         public long Id { get; set; }
         public bool Selected { get; set; }
         public string ProfileImage { get; set; }
-        public Custom.GenderPrefix Prefix { get; set; }
+        public GenderPrefix Prefix { get; set; }
         public string Code { get; set; }
         public string Name { get; set; }
         public string NameForeign { get; set; }

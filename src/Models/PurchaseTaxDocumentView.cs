@@ -8,7 +8,6 @@ namespace Dallanix.Data.Models
     using System.Runtime.Serialization;
     using Dallanix.Data;
     using Dallanix.Data.Mongo;
-    using Dallanix.Data.StaticExtensions;
 
     /// <summary>
     /// Read-only row shape for the PurchaseTaxDocumentView table; members marked NotMapped are

@@ -1,4 +1,3 @@
-using Dallanix.Core;
 using Dallanix.Data.Models;
 using System;
 using System.ComponentModel.DataAnnotations;

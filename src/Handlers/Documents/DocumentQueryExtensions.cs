@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Dallanix.Data.Entities;
 using Dallanix.Data.Extensions;
 using LinqKit;
 using DynamicLINQ;
@@ -32,7 +31,7 @@ namespace Dallanix.Data.Handlers.Documents
             {
                 // Expand inlines the LinqKit sub-expressions so the data store's query provider
                 // can translate them.
-                query = query.Where(expression.Expand());
+                query = query.Where((System.Linq.Expressions.Expression<Func<T, bool>>)expression.Expand());
             }
 
             query = Sort(_searchQuery, query, runningModifiedOn);

@@ -65,7 +65,7 @@ namespace Dallanix.Data.Handlers.Documents
 
             // Expand inlines LinqKit invocations so Entity Framework can translate the predicate.
             if (filterExpression.IsStarted)
-                query = query.Where(filterExpression.Expand());
+                query = query.Where((Expression<Func<TEntity, bool>>)filterExpression.Expand());
 
             if (_searchQuery.SortBy != null)
             {
@@ -103,7 +103,7 @@ namespace Dallanix.Data.Handlers.Documents
                 {
                     // Void entries come first (key 0), then serial without prefix, with ties
                     // broken by Id descending.
-                    query = query.OrderBy(o => o.Status == JournalStatus.void_ ? 0 : 1)
+                    query = query.OrderBy(o => o.Status == JournalEntryStatus.void_ ? 0 : 1)
                     .ThenByDescending(o => o.DocumentSerialNoPrefix)
                     .ThenByDescending(o => o.Id);
                 }
@@ -111,7 +111,7 @@ namespace Dallanix.Data.Handlers.Documents
                 {
                     // Only the serial reverses here. Void entries still come first and the Id
                     // tiebreak stays descending.
-                    query = query.OrderBy(o => o.Status == JournalStatus.void_ ? 0 : 1)
+                    query = query.OrderBy(o => o.Status == JournalEntryStatus.void_ ? 0 : 1)
                     .ThenBy(o => o.DocumentSerialNoPrefix)
                     .ThenByDescending(o => o.Id);
                 }
@@ -138,7 +138,7 @@ namespace Dallanix.Data.Handlers.Documents
             }
 
             if (filterExpression.IsStarted)
-                query = query.Where(filterExpression.Expand());
+                query = query.Where((Expression<Func<TEntity, bool>>)filterExpression.Expand());
 
             if (_searchQuery.SortBy != null)
             {

@@ -1,4 +1,3 @@
-using Dallanix.Data.Handlers.Products;
 using System;
 
 namespace Dallanix.Data.Interfaces.Document

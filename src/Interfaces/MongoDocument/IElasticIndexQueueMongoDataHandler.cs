@@ -1,4 +1,3 @@
-using Dallanix.Data.Handlers.ElasticSearch;
 using Dallanix.Data.Models.Mongo;
 
 namespace Dallanix.Data.Interfaces.MongoDocument

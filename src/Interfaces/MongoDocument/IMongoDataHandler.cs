@@ -1,5 +1,4 @@
 using Core.Interface;
-using Dallanix.Data.Handlers.Members;
 using Dallanix.Data.Mongo;
 using MongoDB.Bson;
 using MongoDB.Driver;

@@ -1,8 +1,6 @@
 using System;
 using MongoDB.Bson;
 using MongoDB.Driver;
-using Dallanix.Core;
-using Dallanix.Data.Utility;
 using System.Data.Entity;
 using Dallanix.Data.Models;
 using MongoDB.Bson.Serialization.Options;

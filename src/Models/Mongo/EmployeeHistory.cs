@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using MongoDB.Bson;
 using MongoDB.Driver;
-using Dallanix.Core;
-using Dallanix.Data.Utility;
 using System.Data.Entity;
 using Dallanix.Data.Models;
 using MongoDB.Bson.Serialization.Options;

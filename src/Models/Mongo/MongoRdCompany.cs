@@ -9,8 +9,6 @@ using Newtonsoft.Json.Converters;
 using Core;
 using Dallanix.Data.Mongo;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Dallanix.Data.Providers;
-using Dallanix.Enterprise.Helpers;
 
 namespace Dallanix.Data.Models.Mongo
 {

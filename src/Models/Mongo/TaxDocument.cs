@@ -10,8 +10,6 @@ using Newtonsoft.Json.Converters;
 using Core;
 using Dallanix.Data.Mongo;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Dallanix.Data.Providers;
-using Dallanix.Enterprise.Helpers;
 using System.Linq;
 
 namespace Dallanix.Data.Models.Mongo

@@ -1,0 +1,10 @@
+namespace Core.Interface
+{
+    /// <summary>
+    /// Severity of a system error.
+    /// </summary>
+    public enum ErrorLevel
+    {
+        Critical
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Core.Interface
+{
+    /// <summary>
+    /// The main MongoDB database.
+    /// </summary>
+    public interface IMongoDBContext : IDBContext, IDisposable
+    {
+    }
+}

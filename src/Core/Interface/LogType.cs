@@ -1,0 +1,11 @@
+namespace Core.Interface
+{
+    /// <summary>
+    /// Category of a system error.
+    /// </summary>
+    public enum LogType
+    {
+        DatabaseError,
+        MongoError
+    }
+}

@@ -1,0 +1,15 @@
+using MongoDB.Bson.Serialization.Attributes;
+
+namespace Dallanix.Data.MongoDocumentModels
+{
+    /// <summary>
+    /// Sub-document of CompanyGlobalSetting. Stored fields with no matching property are skipped
+    /// on read.
+    /// </summary>
+    [BsonIgnoreExtraElements]
+    public class ElasticsearchIndexReady
+    {
+        public ElasticsearchIndexReady()
+        { }
+    }
+}
