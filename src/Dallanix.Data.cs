@@ -836,6 +836,8 @@ namespace Dallanix.Data
 
 namespace Dallanix.Data
 {
+    // Has no columns: Entity Framework would map it as an empty complex type and fail the model.
+    [NotMapped]
     public class ExpenseVendor
     {
     }

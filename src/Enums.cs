@@ -236,10 +236,12 @@ namespace Dallanix.Data
     }
 
     /// <summary>
-    /// The date a list filters and sorts on.
+    /// The date a list filters and sorts on. Default (the unset value) takes the callers' default
+    /// predicate or key (DataExtensions' default case); the other three pick their own.
     /// </summary>
     public enum DateType
     {
+        Default,
         PublishedOn,
         DueDate,
         TransferDate
@@ -669,6 +671,13 @@ namespace Dallanix.Data
         VatInclusive,
         NonVat,
         ZeroVat
+    }
+
+    /// <summary>
+    /// The application of a CompanyUserPermission row (part of its key); stored as its int value.
+    /// </summary>
+    public enum ApplicationId
+    {
     }
 
     public enum VendorType

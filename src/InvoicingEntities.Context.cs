@@ -9,6 +9,9 @@ namespace Dallanix.Data
     using System.ComponentModel;
     using System.ComponentModel.DataAnnotations.Schema;
     using System.Data.Entity.Core.Objects;
+    using System.Data.Entity.Core.Metadata.Edm;
+    using System.Data.Entity.Core.Mapping;
+    using System.Collections.ObjectModel;
     using System.Data.SqlClient;
     using System.Data.Entity.Core.Objects.DataClasses;
     using Core.Util;
@@ -162,7 +165,8 @@ namespace Dallanix.Data
             
             // The optional parameters are added only when they have a value. When one is left out,
             // its placeholder is also dropped from the command text below, so the procedure's own
-            // default applies.
+            // default applies; a left-out date before a runningNumber is sent as NULL, keeping the
+            // arguments in the procedure's order.
             if(documentDate != null) { prmList.Add(new SqlParameter("@documentDate", documentDate.Value)); }
             if(runningNumber != null) { prmList.Add(new SqlParameter("@runningNumber", runningNumber.Value)); }
 
@@ -175,7 +179,7 @@ namespace Dallanix.Data
             return ((IObjectContextAdapter)this).ObjectContext.ExecuteStoreQuery<RunningNumberModel>(
                 "dbo.GenerateDocumentSerial " +
                 " @companyId, @documentType, @runningNumberType, @isDelete" +
-                ((documentDate != null) ? ", @documentDate" : "") +
+                ((documentDate != null) ? ", @documentDate" : (runningNumber != null) ? ", NULL" : "") +
                 ((runningNumber != null) ? ", @runningNumber" : ""), parms).FirstOrDefault().RunningNumber;
         }
 
@@ -199,6 +203,46 @@ namespace Dallanix.Data
             var companyIdParameter = new ObjectParameter("CompanyId", companyId);
 
             return ((IObjectContextAdapter)this).ObjectContext.CreateQuery<Dallanix.Data.Models.BusinessCategoryView>("dbo.ufnGetBusinessCategoryView_V2(@CompanyId)", companyIdParameter);
+        }
+
+        /// <summary>
+        /// Declares the two SQL functions where the Entity SQL above looks for them, under "dbo":
+        /// dbo.udf_GetVatValue as a store function, and dbo.ufnGetBusinessCategoryView_V2 as a
+        /// function import of the model's container (so named "dbo") that maps the store function's
+        /// rows to BusinessCategoryView. As built-in functions named "dbo.Name", every provider's
+        /// SQL calls them as dbo.Name(...).
+        /// </summary>
+        private class DbFunctionsConvention : IStoreModelConvention<EntityContainer>
+        {
+            public void Apply(EntityContainer item, DbModel model)
+            {
+                Func<EdmType, EdmType> store = t => model.ProviderManifest.GetStoreType(TypeUsage.CreateDefaultTypeUsage(t)).EdmType;
+                Func<PrimitiveTypeKind, EdmType> type = k => PrimitiveType.GetEdmPrimitiveType(k);
+                Func<string, EdmType, FunctionParameter> parameter = (name, t) => FunctionParameter.Create(name, t, ParameterMode.In);
+                Func<string, EdmType, FunctionParameter[], EdmFunction> function = (name, returnType, parameters) => EdmFunction.Create(name, "dbo", DataSpace.SSpace, new EdmFunctionPayload
+                {
+                    StoreFunctionName = "dbo." + name, IsBuiltIn = true, IsComposable = true, Parameters = parameters,
+                    ReturnParameters = new[] { FunctionParameter.Create("ReturnValue", returnType, ParameterMode.ReturnValue) }
+                }, null);
+                model.StoreModel.AddItem(function("udf_GetVatValue", store(type(PrimitiveTypeKind.Single)), new[] { parameter("decimalValue", store(type(PrimitiveTypeKind.Decimal))),
+                    parameter("bitIsVatInclusive", store(type(PrimitiveTypeKind.Boolean))), parameter("intVatRate", store(type(PrimitiveTypeKind.Int32))) }));
+
+                var view = model.ConceptualModel.ComplexTypes.Single(t => t.Name == "BusinessCategoryView");
+                var rows = RowType.Create(view.Properties.Select(p => EdmProperty.Create(p.Name, TypeUsage.CreateDefaultTypeUsage(store(p.UnderlyingPrimitiveType)))), null);
+                var tvf = function("ufnGetBusinessCategoryView_V2", rows.GetCollectionType(), new[] { parameter("CompanyId", store(type(PrimitiveTypeKind.Int64))) });
+                model.StoreModel.AddItem(tvf);
+                model.ConceptualModel.Container.Name = "dbo";
+                var import = EdmFunction.Create(tvf.Name, "dbo", DataSpace.CSpace, new EdmFunctionPayload
+                {
+                    IsFunctionImport = true, IsComposable = true, Parameters = new[] { parameter("CompanyId", type(PrimitiveTypeKind.Int64)) },
+                    ReturnParameters = new[] { FunctionParameter.Create("ReturnValue", view.GetCollectionType(), ParameterMode.ReturnValue) }
+                }, null);
+                model.ConceptualModel.Container.AddFunctionImport(import);
+                var result = new FunctionImportResultMapping();
+                result.AddTypeMapping(new FunctionImportComplexTypeMapping(view, new Collection<FunctionImportReturnTypePropertyMapping>(
+                    view.Properties.Select(p => (FunctionImportReturnTypePropertyMapping)new FunctionImportReturnTypeScalarPropertyMapping(p.Name, p.Name)).ToList())));
+                model.ConceptualToStoreMapping.AddFunctionImportMapping(new FunctionImportMappingComposable(import, tvf, result, model.ConceptualToStoreMapping));
+            }
         }
 
         /// <summary>
@@ -600,6 +644,9 @@ namespace Dallanix.Data
             // A null initializer means Entity Framework never creates, migrates or checks the
             // schema. The database must already match this model.
             Database.SetInitializer<InvoicingEntities>(null);
+            // The SQL functions: the table function's row type, and their declarations.
+            modelBuilder.ComplexType<BusinessCategoryView>();
+            modelBuilder.Conventions.Add(new DbFunctionsConvention());
             base.OnModelCreating(modelBuilder);
         }
 

@@ -173,7 +173,7 @@ namespace Dallanix.Data.Exceptions {
     /// <param name="code">The code.</param>
     /// <param name="message">The message.</param>
     public FlowDataException(DataExceptionCode code, string message, Exception ex)
-      : base(code.ToString()) {
+      : base(code.ToString() + ": " + message, ex) {
       Code = (int)code;
     }
 

@@ -499,23 +499,23 @@ namespace Dallanix.Data.Extensions {
 
       switch (_type) {
         case DocumentTypes.Quotation:
-          // Builds a default instance only to produce the field shape; reading Contact.NameLocal
-          // requires the new entity to create its Contact.
-          var dumQuotaion = new Quotation();
+          // Builds a default instance, with an empty Contact for CustomerName, only to produce the
+          // field shape.
+          var dumQuotaion = new Quotation { Contact = new Contact() };
           _returnValue = new { Id = dumQuotaion.Id, PublishedOn = dumQuotaion.PublishedOn, InvoiceNumber = dumQuotaion.DocumentSerial, CustomerName = dumQuotaion.Contact.NameLocal, JobDescription = dumQuotaion.Name, 
             Value = dumQuotaion.Value, Status = dumQuotaion.Status.ToString() };
 
           break;
 
         case DocumentTypes.BillingNote:
-          var dumBillingNote = new BillingNote();
+          var dumBillingNote = new BillingNote { Contact = new Contact() };
           _returnValue = new { Id = dumBillingNote.Id, PublishedOn = dumBillingNote.PublishedOn, InvoiceNumber = dumBillingNote.DocumentSerial, CustomerName = dumBillingNote.Contact.NameLocal, JobDescription = dumBillingNote.Name, 
             Value = dumBillingNote.Value, Status = dumBillingNote.Status.ToString() };
 
           break;
 
         case DocumentTypes.Invoice:
-          var dumInvoice = new Invoice();
+          var dumInvoice = new Invoice { Contact = new Contact() };
           // The type parameter T is unused; the shape depends only on _type.
           _returnValue = new { Id = dumInvoice.Id, PublishedOn = dumInvoice.PublishedOn, InvoiceNumber = dumInvoice.DocumentSerial, CustomerName = dumInvoice.Contact.NameLocal, JobDescription = dumInvoice.Name, 
             Value = dumInvoice.Value, Status = dumInvoice.Status.ToString() };
@@ -523,13 +523,13 @@ namespace Dallanix.Data.Extensions {
           break;
 
         case DocumentTypes.PurchaseOrder:
-          var dumPO = new PurchaseOrder();
+          var dumPO = new PurchaseOrder { Contact = new Contact() };
           _returnValue = new { Id = dumPO.Id, PublishedOn = dumPO.PublishedOn, InvoiceNumber = dumPO.DocumentSerial, CustomerName = dumPO.Contact.NameLocal, JobDescription = dumPO.Name, 
             Value = dumPO.Value, Status = dumPO.Status.ToString() };
 
           break;
         case DocumentTypes.Purchase:
-          var dumPurchase = new Purchase();
+          var dumPurchase = new Purchase { Contact = new Contact() };
           _returnValue = new { Id = dumPurchase.Id, PublishedOn = dumPurchase.PublishedOn, InvoiceNumber = dumPurchase.DocumentSerial, CustomerName = dumPurchase.Contact.NameLocal, JobDescription = dumPurchase.Name, 
             Value = dumPurchase.Value, Status = dumPurchase.Status.ToString() };
           break;

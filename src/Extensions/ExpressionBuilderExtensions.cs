@@ -83,7 +83,7 @@ namespace Dallanix.Data.Extensions
                     MethodInfo toUpperMethod = typeof(string).GetMethod(
                         "ToUpper", BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
 
-                    if (pi != null && pi.PropertyType == typeof(string))
+                    if (condExpressOne.Type == typeof(string))
                         contactNameExpression = Expression.Call(Expression.Call(lambdaWithParametersOne.Body, toUpperMethod), "Contains", null, desiredValueOne);
                     else
                         contactNameExpression = Expression.Call(lambdaWithParametersOne.Body, "Contains", null, desiredValueOne);
@@ -91,7 +91,7 @@ namespace Dallanix.Data.Extensions
                     var lambdaWithParametersSecond = Expression.Lambda<Func<T, object>>(condExpressionSecond, argParam);
                     Expression docSerialExpression = null;
 
-                    if (pi != null && pi.PropertyType == typeof(string))
+                    if (condExpressionSecond.Type == typeof(string))
                         docSerialExpression = Expression.Call(Expression.Call(lambdaWithParametersSecond.Body, toUpperMethod), "Contains", null, desiredValueTwo);
                     else
                         docSerialExpression = Expression.Call(lambdaWithParametersSecond.Body, "Contains", null, desiredValueTwo);

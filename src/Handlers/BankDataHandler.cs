@@ -171,18 +171,18 @@ namespace Dallanix.Data.Handlers
                 //Setting CreatedOn Property
                 _bankAccount.CreatedOn = DateTime.Now;
 
+                // A CompanyId of 0 means not set, so the current company fills it before the
+                // duplicate check.
+                if(_bankAccount.CompanyId == 0)
+                {
+                    _bankAccount.CompanyId = _currentCompany.Id;
+                }                
+
                 //Checking Whether the account id already exists
                 if (db.BankAccount.Where(b => b.AccountNumber == _bankAccount.AccountNumber && b.CompanyId == _bankAccount.CompanyId && b.BankId == _bankAccount.BankId).Count() > 0)
                 {
                     throw new Exceptions.FlowDataException(BankExceptionCode.AccountAlreadyExists);
                 }
-                
-                // A CompanyId of 0 means not set, so the current company fills it after the
-                // duplicate check, which therefore ran against CompanyId 0.
-                if(_bankAccount.CompanyId == 0)
-                {
-                    _bankAccount.CompanyId = _currentCompany.Id;
-                }                
 
                 db.BankAccount.Add(_bankAccount);
             }

@@ -73,12 +73,11 @@ namespace Dallanix.Data.Handlers
         {
             var settingCollection = _context.Database.GetCollection<UserSetting>(MongoDBCollection.UserSettingsCollection.ToString());
             var filter = Builders<UserSetting>.Filter.Eq(eq => eq.CompanyId, companyId) & Builders<UserSetting>.Filter.Eq(eq => eq.UserId, userId);
-            // The query is built before disposal but only runs on the next line, against the
-            // disposed context.
-            this.Dispose();
             // FirstOrDefault returns null when the user has no settings and the first match if
             // duplicates exist.
-            return settingCollection.Find(filter).FirstOrDefault();
+            var setting = settingCollection.Find(filter).FirstOrDefault();
+            this.Dispose();
+            return setting;
         }
 
         public UserSetting SetDefaultSettings(long companyId, long userId)

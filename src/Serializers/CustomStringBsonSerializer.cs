@@ -14,8 +14,7 @@ namespace Dallanix.Data.Serializers
         {
             String result = null;
 
-            // Any BSON type not listed leaves the result null, and the value is not read from the
-            // reader.
+            // Any BSON type not listed leaves the result null; its value is skipped.
             switch (context.Reader.GetCurrentBsonType())
             {
                 case MongoDB.Bson.BsonType.String:
@@ -35,6 +34,10 @@ namespace Dallanix.Data.Serializers
                 case MongoDB.Bson.BsonType.Int64:
                     result = context.Reader.ReadInt64().ToString("#,##0.########");
                     break;
+
+                default:
+                    context.Reader.SkipValue();
+                    break;
             }
 
             return result;
@@ -42,9 +45,12 @@ namespace Dallanix.Data.Serializers
 
         public override void Serialize(MongoDB.Bson.Serialization.BsonSerializationContext context, MongoDB.Bson.Serialization.BsonSerializationArgs args, string value)
         {
-            // Always writes a string, so numeric values become text once a document is saved
-            // again.
-            context.Writer.WriteString(value);
+            // Always writes a string (or null), so numeric values become text once a document is
+            // saved again.
+            if (value == null)
+                context.Writer.WriteNull();
+            else
+                context.Writer.WriteString(value);
         }
     }
 }

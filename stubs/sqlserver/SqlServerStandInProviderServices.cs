@@ -9,7 +9,10 @@ namespace Dallanix.Data
     using System;
     using System.Data.Common;
     using System.Data.Entity.Core.Common;
+    using System.Collections.ObjectModel;
     using System.Data.Entity.Core.Common.CommandTrees;
+    using System.Data.Entity.Core.Metadata.Edm;
+    using System.Linq;
     using System.Data.SQLite;
     using System.Data.SQLite.EF6;
     using System.Reflection;
@@ -53,13 +56,50 @@ namespace Dallanix.Data
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
             var type = typeof(SQLiteProviderFactory).Assembly.GetType("System.Data.SQLite.EF6.SQLiteProviderManifest", true);
             var manifest = RuntimeHelpers.GetUninitializedObject(type);
-            var xml = (XmlReader)type.GetMethod("GetProviderManifest", flags).Invoke(null, null);
-            typeof(DbXmlEnabledProviderManifest).GetConstructor(flags, null, new[] { typeof(XmlReader) }, null).Invoke(manifest, new object[] { xml });
+            var xml = new XmlDocument();
+            xml.Load((XmlReader)type.GetMethod("GetProviderManifest", flags).Invoke(null, null));
+            // SQL Server's "text" type (Gallery.Name's [Column(TypeName = "text")]) is missing from
+            // the provider's manifest: it is added as a copy of "varchar", and since the provider's
+            // GetEdmType doesn't know its name, that one type answers through TextTypeManifest.
+            var varchar = (XmlElement)xml.SelectSingleNode("//*[local-name()='Type'][@Name='varchar']");
+            var text = (XmlElement)varchar.CloneNode(true);
+            text.SetAttribute("Name", "text");
+            varchar.ParentNode.AppendChild(text);
+            typeof(DbXmlEnabledProviderManifest).GetConstructor(flags, null, new[] { typeof(XmlReader) }, null).Invoke(manifest, new object[] { new XmlNodeReader(xml) });
             type.GetField("_dateTimeFormat", flags).SetValue(manifest, SQLiteDateFormats.ISO8601);
             type.GetField("_dateTimeKind", flags).SetValue(manifest, DateTimeKind.Unspecified);
             type.GetField("_dateTimeFormatString", flags).SetValue(manifest, null);
             type.GetField("_binaryGuid", flags).SetValue(manifest, true);
+            var textType = ((DbProviderManifest)manifest).GetStoreTypes().Single(t => t.Name == "text");
+            typeof(PrimitiveType).GetProperty("ProviderManifest", flags).SetValue(textType, new TextTypeManifest((DbProviderManifest)manifest));
             return (DbProviderManifest)manifest;
+        }
+
+        /// <summary>
+        /// The provider's manifest, except that the store type "text" maps to a non-Unicode string.
+        /// </summary>
+        private class TextTypeManifest : DbProviderManifest
+        {
+            private readonly DbProviderManifest sqliteManifest;
+
+            public TextTypeManifest(DbProviderManifest sqliteManifest)
+            {
+                this.sqliteManifest = sqliteManifest;
+            }
+
+            public override string NamespaceName { get { return sqliteManifest.NamespaceName; } }
+            public override ReadOnlyCollection<PrimitiveType> GetStoreTypes() { return sqliteManifest.GetStoreTypes(); }
+            public override ReadOnlyCollection<EdmFunction> GetStoreFunctions() { return sqliteManifest.GetStoreFunctions(); }
+            public override ReadOnlyCollection<FacetDescription> GetFacetDescriptions(EdmType edmType) { return sqliteManifest.GetFacetDescriptions(edmType); }
+            public override TypeUsage GetStoreType(TypeUsage edmType) { return sqliteManifest.GetStoreType(edmType); }
+            protected override XmlReader GetDbInformation(string informationType) { return sqliteManifest.GetInformation(informationType); }
+
+            public override TypeUsage GetEdmType(TypeUsage storeType)
+            {
+                return storeType.EdmType.Name == "text"
+                    ? TypeUsage.CreateStringTypeUsage(PrimitiveType.GetEdmPrimitiveType(PrimitiveTypeKind.String), false, false)
+                    : sqliteManifest.GetEdmType(storeType);
+            }
         }
 
         private class StandInCommandDefinition : DbCommandDefinition

@@ -1,6 +1,7 @@
 using System;
 using Dallanix.Data;
 using Dallanix.Data.Extensions;
+using Dallanix.Data.Models.Mongo;
 using Xunit;
 
 namespace Dallanix.Data.Tests
@@ -15,6 +16,25 @@ namespace Dallanix.Data.Tests
             Assert.Equal(1.23m, 1.239m.DecimalPlaceNoRounding());
             Assert.Equal(-1.23m, (-1.239m).DecimalPlaceNoRounding());
             Assert.Equal(new DateTime(2024, 2, 29), new DateTime(2024, 2, 10).LastDayOfMonth());
+            Assert.Equal(new DateTime(2023, 2, 1), new DateTime(2023, 2, 10, 13, 5, 0).FirstDayOfMonth());
+            Assert.Equal(28, new DateTime(2023, 2, 10).DaysInMonth());
+            Assert.Equal("templateA4", DocumentTemplates.Template_A4.ToCamelize());
+            Assert.Equal(1.234m, 1.23456m.DecimalPlaceNoRounding(3));
+            // A text that is not yyyyMMdd:HHmmss comes back as a plain Exception.
+            Assert.IsType<Exception>(Record.Exception(() => "2024-01-31".ToAISDateTime()));
+            string token = StringExtensions.GetUniqueGuidToken();
+            Assert.True(token.Length <= 22 && !token.Contains("=") && !token.Contains("+"), token);
+            Assert.NotEqual(token, StringExtensions.GetUniqueGuidToken());
+        }
+
+        [Theory]
+        [InlineData("ABC Co.,Ltd", Entity.Juristic)]
+        [InlineData("บริษัท เอบีซี จำกัด", Entity.Juristic)]
+        [InlineData("Thai Heart Foundation", Entity.Juristic)]
+        [InlineData("Somchai Jaidee", Entity.Layperson)]
+        public void VendorEntityFromLegalFormMarkers(string name, Entity entity)
+        {
+            Assert.Equal(entity, TaxDocument.GetVendorEntity(name));
         }
 
         [Fact]
@@ -23,6 +43,7 @@ namespace Dallanix.Data.Tests
             string thai = new string('ก', 30);
             Assert.Equal(new string('ก', 20) + "...", thai.EmailSubstring());
             Assert.Equal("short", "short".EmailSubstring());
+            Assert.Equal(new string('a', 60) + "...", new string('a', 61).EmailSubstring());
         }
     }
 }

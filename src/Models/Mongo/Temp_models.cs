@@ -38,8 +38,10 @@ namespace Dallanix.Data.Models.Mongo
         public string Description { get; set; }
 
 
+        [BsonSerializer(typeof(Dallanix.Data.Serializers.CustomStringBsonSerializer))]
         public string PricePerUnit { get; set; }
 
+        [BsonSerializer(typeof(Dallanix.Data.Serializers.CustomStringBsonSerializer))]
         public string Quantity { get; set; }
 
 
