@@ -10,7 +10,11 @@
 --   - NOT NULL for non-nullable properties; identity keys as INTEGER PRIMARY KEY AUTOINCREMENT, other keys
 --     (shared with a principal, composite, or set by the caller) as PRIMARY KEY (...);
 --   - DEFAULTs from the classes' [DefaultValue] and from OnModelCreating's DefaultValue annotations;
---   - FOREIGN KEYs from the model's relationships (no cascades: OnModelCreating removes them).
+--   - FOREIGN KEYs from the model's relationships (no cascades: OnModelCreating removes them);
+--   - the columns the classes mark as computed by the database: DocumentSerialNoPrefix is generated here as
+--     the number at the end of DocumentSerial ("IV2024030001" gives 2024030001, NULL when the serial
+--     doesn't end in digits); the others (VATValue, AutoKeyHistoryGallery.Guid) are plain columns, marked
+--     /* computed */.
 -- Views: the entities mapped to views (ContactView, ProductListView and the report views of Models/), in
 -- their plainest form: the document table their columns describe, joined to Contact for the contact
 -- columns; a column with no source is NULL (0 where the property is not nullable). DocumentTypes is the
@@ -2558,7 +2562,7 @@ SELECT
     d.InlineVatValue,
     d.InlineDiscountValue,
     NULL AS Reference
-FROM [Invoice] d
+FROM Invoice d
 LEFT JOIN Contact c ON c.Id = d.ContactId;
 
 -- SaleCashReportView
@@ -2626,7 +2630,7 @@ SELECT
     d.IsForeignCurrency,
     d.ExchangeRate,
     d.BatchTaxFilingId
-FROM [CashInvoice] d
+FROM CashInvoice d
 LEFT JOIN Contact c ON c.Id = d.ContactId;
 
 -- AccountReceivableReportView
@@ -2688,7 +2692,7 @@ SELECT
     d.IsForeignCurrency,
     d.ExchangeRate,
     d.BatchTaxFilingId
-FROM [Invoice] d
+FROM Invoice d
 LEFT JOIN Contact c ON c.Id = d.ContactId;
 
 -- OutstandingInvoicesView
@@ -2749,7 +2753,7 @@ SELECT
     d.RemainingCollectedType,
     d.IsForeignCurrency,
     d.ExchangeRate
-FROM [Invoice] d
+FROM Invoice d
 LEFT JOIN Contact c ON c.Id = d.ContactId;
 
 -- ReceivedPaymentReportView
@@ -2827,7 +2831,7 @@ SELECT
     0 AS IsBatchDocument,
     d.DeductionAmount,
     d.PaymentDeductionType
-FROM [Invoice] d
+FROM Invoice d
 LEFT JOIN Contact c ON c.Id = d.ContactId
 LEFT JOIN BankAccount b ON b.Id = d.BankAccountId;
 
@@ -2901,7 +2905,7 @@ SELECT
     d.ChequeId,
     d.CreditCardId,
     d.OtherChannelId
-FROM [Purchase] d
+FROM Purchase d
 LEFT JOIN Contact c ON c.Id = d.ContactId;
 
 -- AccountPayableReportView
@@ -2956,7 +2960,7 @@ SELECT
     d.TransferBankId,
     d.BankAccountNumber,
     d.BatchTaxFilingId
-FROM [Purchase] d
+FROM Purchase d
 LEFT JOIN Contact c ON c.Id = d.ContactId;
 
 -- OutstandingPaymentsView
@@ -3010,7 +3014,7 @@ SELECT
     d.CheckDatePaid,
     d.TransferBankId,
     d.BankAccountNumber
-FROM [Purchase] d
+FROM Purchase d
 LEFT JOIN Contact c ON c.Id = d.ContactId;
 
 -- PurchaseTaxDocumentView
@@ -3065,7 +3069,7 @@ SELECT
     s.ContactName AS SupplierInvoiceContactName,
     d.VatableAmount,
     d.GalleryId AS Gallery_Id
-FROM [Purchase] d
+FROM Purchase d
 LEFT JOIN Contact c ON c.Id = d.ContactId
 LEFT JOIN SupplierInvoice s ON s.ReferenceDocumentId = d.Id AND s.ReferenceDocumentType = 1;
 
@@ -3134,7 +3138,7 @@ SELECT
     0 AS IsEmailSent,
     7 AS DocumentTypes,
     d.BatchTaxFilingId
-FROM [ExpenseList] d
+FROM ExpenseList d
 LEFT JOIN Contact c ON c.Id = d.ContactId;
 
 -- PurchaseTaxReportView
@@ -3200,5 +3204,5 @@ SELECT
     d.RuleCompileStatus,
     d.RunningModifiedOn,
     0 AS IsEmailSent
-FROM [ExpenseList] d
+FROM ExpenseList d
 LEFT JOIN Contact c ON c.Id = d.ContactId;
