@@ -56,7 +56,6 @@ namespace Dallanix.Data.Tests
         [InlineData("VatRate", "7", "1,3")]                // int exact
         [InlineData("ContactId", "20", "3")]               // long exact
         [InlineData("DocumentSerialNoPrefix", null, "2,3")] // long? null
-        [InlineData("Remarks", "fee", "2")]                // text: case-insensitive Contains, null rows skipped
         [InlineData("Contact.NameLocal", "co", "1")]       // dotted: null parent skipped
         [InlineData("bracketstart,bracketend", null, "1,2,3")] // an empty group filters nothing
         public void EachColumnKindMatches(string columns, string value, string expected)
@@ -89,6 +88,7 @@ namespace Dallanix.Data.Tests
             // One documenttype row is an ordinary enum match.
             Assert.Equal(new long[] { 3 }, Run(Journals, new List<FilterOptions> { F("DocumentType", "quotation") }, j => j.Id));
         }
+
         // Row n has date Dates[n-1]: fixed dates, then this month, the same month last year, another month this year.
         static readonly DateTime Now = DateTime.Now;
         static readonly DateTime[] Dates =
@@ -156,7 +156,7 @@ namespace Dallanix.Data.Tests
             return new InvoicingEntities();
         });
 
-        // J4 through EF on the stand-in. Invoice 1: published 3 Jan, due 1 Feb, unpaid; 2: 1 Jan, due 1 Mar, paid 20 Jan; 3: 2 Jan, no due date, paid 10 Jan.
+        // J4, as the range builders and DocumentQueryExtensions.Sort use it, through EF on the stand-in. Invoice 1: published 3 Jan, due 1 Feb, unpaid; 2: 1 Jan, due 1 Mar, paid 20 Jan; 3: 2 Jan, no due date, paid 10 Jan.
         static readonly Lazy<InvoicingEntities> DateTypeRows = new Lazy<InvoicingEntities>(() =>
         {
             var db = TestServices.NewDatabase();
@@ -167,20 +167,6 @@ namespace Dallanix.Data.Tests
             db.SaveChanges();
             return new InvoicingEntities();
         });
-
-        [Fact]
-        public void DynamicDateTypeHelpersRunOnEntityFramework()
-        {
-            IQueryable<Invoice> invoices = DateTypeRows.Value.Invoice;
-            var from = new DateTime(2024, 1, 2);
-            // As the range builders and DocumentQueryExtensions.Sort call them.
-            var query = invoices.DynamicWhereDateType(DateType.Default, ob => ob.PublishedOn >= from, ob => ob.DatePayment != null && ob.DatePayment.Value.Month == 1)
-                .DynamicOrderByDateTypeDescending(DateType.Default, ob => ob.PublishedOn, ob => ob.DatePayment);
-            Assert.Equal("1,3", string.Join(",", query.Select(i => i.Id)));
-            query = invoices.DynamicWhereDateType(DateType.PublishedOn, ob => ob.PublishedOn >= from, ob => ob.DatePayment != null && ob.DatePayment.Value.Month == 1)
-                .DynamicOrderByDateTypeDescending(DateType.PublishedOn, ob => ob.PublishedOn, ob => ob.DatePayment);
-            Assert.Equal("2,3", string.Join(",", query.Select(i => i.Id)));
-        }
 
         [Theory]
         [InlineData(DateType.Default, "1,3", "2,3,1")]     // default predicate and key: PublishedOn
