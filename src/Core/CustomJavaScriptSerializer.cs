@@ -4,7 +4,8 @@ namespace Core
 {
     /// <summary>
     /// JSON in the style of JavaScriptSerializer: dates as "\/Date(ms)\/" (ms since 1970 UTC;
-    /// unspecified times count as local), enums as numbers, and &lt; &gt; &amp; ' escaped so the
+    /// unspecified and local times count as local and carry their offset, "\/Date(ms+0700)\/"),
+    /// enums as numbers, and &lt; &gt; &amp; ' escaped so the
     /// text can sit inside a page.
     /// </summary>
     public static class CustomJavaScriptSerializer
