@@ -16,8 +16,9 @@
 // or a literal); declared parameters without an argument are NULL. Only the body's last statement may
 // return rows (a SELECT, or INSERT/UPDATE ... RETURNING): its rows are what SqlQuery and
 // ExecuteStoreQuery read, and its first row sets the OUTPUT parameters, each from the column named as
-// the parameter without '@' (SELECT 7 AS nextRunningNumber), when the call runs through
-// ExecuteNonQuery (ExecuteSqlCommand).
+// the parameter without '@' (SELECT 7 AS nextRunningNumber), else from the first column, when the call
+// runs through ExecuteNonQuery (ExecuteSqlCommand). A body that is itself a procedure call
+// (EXECUTE dbo.Other @first, ...) runs that procedure's body with those arguments.
 // Functions. In any other command, `dbo.<Name>(arguments)` of a function file becomes its body in
 // parentheses with the declared names replaced by the arguments: a scalar function's body is one
 // SELECT of one value, a table-valued function's body a SELECT of its rows. Every other `dbo.` / `[dbo].`
@@ -61,13 +62,9 @@ namespace Dallanix.Data
                 }
                 foreach (var output in Outputs)
                 {
-                    for (int i = 0; i < reader.FieldCount; i++)
-                    {
-                        if (string.Equals(reader.GetName(i), output.Key, StringComparison.OrdinalIgnoreCase))
-                        {
-                            output.Value.Value = reader.GetValue(i);
-                        }
-                    }
+                    // The column named as the parameter, else the first one.
+                    int column = Enumerable.Range(0, reader.FieldCount).FirstOrDefault(i => string.Equals(reader.GetName(i), output.Key, StringComparison.OrdinalIgnoreCase));
+                    output.Value.Value = reader.GetValue(column);
                 }
             }
         }
@@ -78,6 +75,7 @@ namespace Dallanix.Data
         private static readonly Regex FunctionPattern = new Regex(@"(?:\[dbo\]|""dbo""|\bdbo)\.(?:\[(\w+)\]|""(\w+)""|(\w+))\s*\(", RegexOptions.IgnoreCase);
         private static readonly Regex DboPrefix = new Regex(@"(?:\[dbo\]|""dbo""|\bdbo)\.", RegexOptions.IgnoreCase);
         private static readonly Regex ParameterName = new Regex(@"@\w+");
+        private static readonly Regex Comment = new Regex(@"--[^\n]*");
         private static readonly Regex OutputSuffix = new Regex(@"\s+OUT(?:PUT)?$", RegexOptions.IgnoreCase);
 
         /// <summary>
@@ -122,6 +120,12 @@ namespace Dallanix.Data
                 }
             }
             call.Sql = Substitute(routine, arguments);
+            // A body that calls another procedure runs that procedure's body.
+            var nested = ParseCall(Comment.Replace(call.Sql, ""), parameters);
+            if (nested != null)
+            {
+                call.Sql = nested.Sql;
+            }
             return call;
         }
 

@@ -54,6 +54,37 @@ namespace Dallanix.Data.Tests
         }
 
         [Fact]
+        public void ByYearMonthCountsPerYearAndWithholdingTaxPerMonth()
+        {
+            using (var db = TestServices.NewDatabase())
+            {
+                int number;
+                DateTime january = new DateTime(2025, 1, 31), february = new DateTime(2025, 2, 1), date;
+                var company = NewCompany(db, RunningNumberType.ByYearMonth);
+                Assert.Equal("IV010001", company.GetDocumentSerialTicket(db, DocumentTypes.INVOICE, january, out number));
+                Assert.Equal("IV010002", company.GetDocumentSerialTicket(db, DocumentTypes.INVOICE, january, out number));
+                Assert.Equal("IV020003", company.GetDocumentSerialTicket(db, DocumentTypes.INVOICE, february, out number));
+                date = january;
+                Assert.Equal("IV010004", company.InitDocumentSerialTicket(db, DocumentTypes.INVOICE, ref date, "Invoice"));
+                date = february;
+                Assert.Equal("IV020004", company.InitDocumentSerialTicket(db, DocumentTypes.INVOICE, ref date, "Invoice"));
+                Assert.Equal("IV020004", company.GetDocumentSerialTicket(db, DocumentTypes.INVOICE, february, out number));
+                company.SetDocumentSerialTicket(db, DocumentTypes.INVOICE, january, 30);
+                Assert.Equal("IV020031", company.InitDocumentSerialTicket(db, DocumentTypes.INVOICE, ref date, "Invoice"));
+
+                // Withholding tax runs per year and month, whatever the company's type.
+                foreach (var type in new[] { RunningNumberType.Default, RunningNumberType.ByMonth })
+                {
+                    var other = NewCompany(db, type);
+                    Assert.Equal("WT2025010001", other.GetDocumentSerialTicket(db, DocumentTypes.WITHHOLDING_TAX, january, out number));
+                    Assert.Equal("WT2025020001", other.GetDocumentSerialTicket(db, DocumentTypes.WITHHOLDING_TAX, february, out number));
+                    Assert.Equal("WT2025020002", other.InitDocumentSerialTicket(db, DocumentTypes.WITHHOLDING_TAX, ref date, "WithholdingTax"));
+                    Assert.Equal("WT2025020002", other.GetDocumentSerialTicket(db, DocumentTypes.WITHHOLDING_TAX, february, out number));
+                }
+            }
+        }
+
+        [Fact]
         public void SetNumberMovesTheCounterAndRedisHoldsTheLastNumber()
         {
             using (var db = TestServices.NewDatabase())
