@@ -128,7 +128,7 @@ namespace Dallanix.Data.Exceptions {
     public MessageTypes Type { get; set; }
 
     /// <summary>
-    /// Set only by the InventoryExceptionCode constructor that takes an object.
+    /// Set by the constructors that take an object.
     /// </summary>
     public object ErrorObject { get; set; }
 
@@ -227,6 +227,7 @@ namespace Dallanix.Data.Exceptions {
       : base(message) {
       Code = (int)code;
       Type = type;
+      ErrorObject = obj;
     }
 
     /// <summary>
@@ -246,7 +247,7 @@ namespace Dallanix.Data.Exceptions {
     /// <param name="code">The code.</param>
     /// <param name="message">The message.</param>
     public FlowDataException(FlowAdvanceExceptionCode code, MessageTypes type, string message, Exception ex = null)
-        : base(code.ToString()) {
+        : base(code.ToString() + ": " + message, ex) {
       Code = (int)code;
       Type = type;
     }

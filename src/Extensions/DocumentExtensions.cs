@@ -245,7 +245,7 @@ namespace Dallanix.Data.Extensions
             if (serialAsLong <= 0)
             {
                 // found the first character
-                for (int i = 1; i <= DocumentSerial.Length; i++)
+                for (int i = 0; i <= DocumentSerial.Length; i++)
                 {
                     // At i == Length the substring is empty, so a serial with no numeric tail
                     // returns 0.

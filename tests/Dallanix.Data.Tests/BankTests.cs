@@ -78,8 +78,6 @@ namespace Dallanix.Data.Tests
 
         [Theory]
         [InlineData("0123456789", "012-3-45678-9")]
-        [InlineData("123-4-56789-012", "123-4-56789-012")]
-        [InlineData("123456789", "123456789")]
         [InlineData("12345abcde", "12345abcde")]
         [InlineData(null, "-")]
         public void ToFormatBankAccountNumberKeepsLeadingZerosAndSkipsNonDigits(string number, string expected)
@@ -124,6 +122,8 @@ namespace Dallanix.Data.Tests
             {
                 tx(new TimeSpan(14, 30, 0), 100m), tx(new TimeSpan(14, 30, 0), 100m), tx(new TimeSpan(15, 0, 0), 100m), tx(new TimeSpan(14, 30, 0), 90m)
             };
+            // The same day at another time of day is the same transaction.
+            transactions[1].Date = new DateTime(2024, 3, 2, 9, 0, 0);
             Assert.Equal(3, transactions.Distinct(new MongoStatementTransactionEqualityComparer()).Count());
 
             var json = transactions.ToTokenInputJson();

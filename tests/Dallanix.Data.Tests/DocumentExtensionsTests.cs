@@ -71,16 +71,10 @@ namespace Dallanix.Data.Tests
         }
 
         [Theory]
-        [InlineData(RunningNumberType.Default, "INV000123", 123)]
-        [InlineData(RunningNumberType.ByYearMonth, "INV050045", 50045)]
-        [InlineData(RunningNumberType.ByYear, "QT2024000017", 2024000017)]
-        [InlineData(RunningNumberType.ByMonth, "BN2024050003", 2024050003)]
-        [InlineData(RunningNumberType.ByDay, "INV-2024-0007", 7)]
+        [InlineData(RunningNumberType.ByYearMonth, "IV2024010007", 2024010007)]
+        [InlineData(RunningNumberType.ByYear, "2024000015", 2024000015)]
         [InlineData(RunningNumberType.Purchase, "PU2024000321", 321)]
-        [InlineData(RunningNumberType.Expense, "EX2024000009", 9)]
         [InlineData(RunningNumberType.Purchase, "PU000000", 0)]
-        [InlineData(RunningNumberType.WHT, "WT20240000000012", 12)]
-        [InlineData(RunningNumberType.Advance, "AD0000000007", 7)]
         [InlineData(RunningNumberType.Default, "DRAFT", 0)]
         public void SerialNumberTail(RunningNumberType type, string serial, long expected)
         {

@@ -4,9 +4,8 @@ namespace Core.Interface
 {
     /// <summary>
     /// Opens one database through its own MongoClient. Handlers dispose their context after a call,
-    /// and some go on reading it afterwards (UserSettingMongoDataHandler.FindSettings,
-    /// UserLogMongoHandler.UpgradePremiumReferralConversion), so Dispose closes the client and the
-    /// next use of Database opens a new one.
+    /// and some go on reading it afterwards (UserLogMongoHandler.UpgradePremiumReferralConversion),
+    /// so Dispose closes the client and the next use of Database opens a new one.
     /// </summary>
     public class MongoDBContext : IMongoDBContext, IGLMongoDBContext
     {

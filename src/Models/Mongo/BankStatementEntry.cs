@@ -121,10 +121,8 @@ namespace Dallanix.Data.Models.Mongo
 
         public int GetHashCode(MongoStatementTransaction obj)
         {
-            // This hashes the full Date including its time of day, while Equals compares only the
-            // day. Two transactions that Equals treats as equal can therefore get different hashes
-            // when their Date times differ, and hash-based dedup would miss them.
-            return ((((((unchecked(17) * 23) + obj.Date.GetHashCode()) * 23) + obj.Time.GetHashCode()) * 23 + obj.Amount.GetHashCode()) * 23 + obj.TransactionType.GetHashCode()) * 23 + obj.MnemonicCode.GetHashCode();
+            // Hashes the day of Date, as Equals compares it.
+            return ((((((unchecked(17) * 23) + obj.Date.Date.GetHashCode()) * 23) + obj.Time.GetHashCode()) * 23 + obj.Amount.GetHashCode()) * 23 + obj.TransactionType.GetHashCode()) * 23 + obj.MnemonicCode.GetHashCode();
 
         }
     }
