@@ -48,6 +48,11 @@ namespace Dallanix.Data
             modelBuilder.Conventions.Add(new AttributeToColumnAnnotationConvention<System.ComponentModel.DefaultValueAttribute, string>(
                    "SqlDefaultValue",
                    (p, attributes) => attributes.SingleOrDefault().Value.ToString()));
+
+            // SourceDocument is stored inline in the audit row: its navigation properties stay out,
+            // and its base VATRate gets a column apart from its own VatRate.
+            modelBuilder.ComplexType<Dallanix.Data.Models.SourceDocument>().Ignore(d => d.Gallery).Ignore(d => d.Contact);
+            modelBuilder.ComplexType<Dallanix.Data.Models.SourceDocument>().Property(d => d.VATRate).HasColumnName("SourceDocument_BaseVATRate");
         }
     }
 }

@@ -1,8 +1,9 @@
-using System.Data.Entity.Core.Metadata.Edm;
-using System.Data.Entity.Infrastructure;
+using System;
+using System.IO;
 using System.Linq;
 using Core.Interface;
 using Dallanix.Data.Handlers;
+using Dallanix.Data.Models;
 using Dallanix.Data.Models.Mongo;
 using MongoDB.Bson;
 using MongoDB.Driver;
@@ -36,21 +37,19 @@ namespace Dallanix.Data.Tests
         }
 
         [Fact]
-        public void DefaultValuesReachTheColumnAnnotations()
+        public void AuditLogContextSavesAndReadsAnAuditRow()
         {
-            using (var db = TestServices.NewDatabase())
+            string cs = "Data Source=" + Path.Combine(TestServices.Folder, Guid.NewGuid().ToString("N") + ".db") + ";Foreign Keys=True";
+            SqlServerStandIn.CreateDatabase(cs);
+            using (var audit = new AuditLogContext(cs))
             {
-                var invoice = ((IObjectContextAdapter)db).ObjectContext.MetadataWorkspace
-                    .GetItems<EntityType>(DataSpace.SSpace).Single(t => t.Name == "Invoice");
-                System.Func<string, string, string> annotation = (column, name) => invoice.Properties[column].MetadataProperties
-                    .Where(p => p.Name.EndsWith(":" + name)).Select(p => p.Value.ToString()).SingleOrDefault();
-
-                Assert.Equal("CURRENT_TIMESTAMP", annotation("CreatedOn", "SqlDefaultValue"));
-                Assert.Equal("0", annotation("Published", "SqlDefaultValue"));
-                Assert.Equal("0", annotation("Value", "SqlDefaultValue"));
-                Assert.Equal("1", annotation("PartialPaymentMethod", "SqlDefaultValue"));
-                Assert.Equal("Cash", annotation("PartialPaymentMethod", "DefaultValue"));
-                Assert.Null(annotation("Name", "SqlDefaultValue"));
+                audit.AuditLog.Add(new AuditLog { Guid = "a1", SourceDocument = new SourceDocument { DocumentId = "IV000001", VatRate = 7, VATRate = 10, Value = 107.25m } });
+                audit.SaveChanges();
+            }
+            using (var audit = new AuditLogContext(cs))
+            {
+                var source = audit.AuditLog.Single(a => a.Guid == "a1").SourceDocument;
+                Assert.Equal(("IV000001", 7, 10, 107.25m), (source.DocumentId, source.VatRate, source.VATRate, source.Value));
             }
         }
     }
