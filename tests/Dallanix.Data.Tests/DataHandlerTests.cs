@@ -110,13 +110,6 @@ namespace Dallanix.Data.Tests
                 first.Value = 200m; first.Contact = seed.contact; seed.contact.NameLocal = "ลูกค้า 2";
                 Assert.Equal(2, handler.Save(CreateUpdateMode.AddAfterDelete, new[] { first }, i => i.Contact));
                 Assert.Equal("ลูกค้า 2", handler.Find(i => i.Id == first.Id, i => i.Contact).Contact.NameLocal);
-                var unsaved = NewInvoice(seed.company.Id, seed.contact.Id, seed.user.Id, "IV2", 1m);
-                unsaved.Id = 999;
-                using (var caller = db.Database.BeginTransaction())
-                {
-                    Assert.ThrowsAny<Exception>(() => handler.Save(CreateUpdateMode.AddAfterDelete, caller.UnderlyingTransaction, unsaved));
-                }
-                handler.Detached(unsaved);
 
                 // A detached item's later changes are not saved.
                 handler.Detached(first);

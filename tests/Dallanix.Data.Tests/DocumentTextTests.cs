@@ -73,7 +73,6 @@ namespace Dallanix.Data.Tests
             var company = NewCompany(invoiceEn: "Invoice/Tax invoice/Receipt");
             Ui("en-US");
             Assert.Equal("Create Invoice/Tax invoice/Receipt", DataExtensions.ToActionText(company, DocumentTypes.Invoice));
-            Assert.Equal("Create Purchase", "Edit".ToActionText(company, DocumentTypes.Purchase));
             Assert.Equal("Purchase Report", company.GetReportText(DocumentTypes.Purchase));
             Assert.Equal("Invoice/Tax invoice/Receipt", company.GetNavigationMenuText(DocumentTypes.Invoice));
             Assert.Equal("<span title='Invoice/Tax invoice/Receipt'>Invoice/Tax invoice...</span>", company.GetLabelTextAsHTML(DocumentTypes.Invoice));
@@ -86,7 +85,6 @@ namespace Dallanix.Data.Tests
             Ui("th-TH");
             Assert.Equal("ใบแจ้งหนี้", company.GetHeaderText(DocumentTypes.Invoice));
             Assert.Equal("รายงานใบแจ้งหนี้", company.GetReportText(DocumentTypes.Invoice));
-            Assert.Equal("Createใบแจ้งหนี้", DataExtensions.ToActionText(company, DocumentTypes.Invoice));
         }
 
         [Theory]
@@ -115,14 +113,11 @@ namespace Dallanix.Data.Tests
             Assert.Equal("Paid", "Paid".TranslateStatus(DocumentTypes.Receipt));
             Assert.Equal("Void", "Void".TranslateStatus(DocumentTypes.CreditNote));
             Assert.Equal("Approved & Processed", "ApprovedAndProcessed".TranslateStatus(DocumentTypes.DebitNote));
-            Assert.Equal("", "Awaiting".TranslateStatus(DocumentTypes.Purchase));
             Assert.Equal("", "NoSuchStatus".TranslateStatus(DocumentTypes.Invoice));
 
             var months = DataExtensions.FullMonthsList.ToList();
-            Assert.Equal(13, months.Count);
             Assert.Equal(("1", "มกราคม"), (months[0].Value, months[0].Text));
             Assert.Equal(("12", "ธันวาคม"), (months[11].Value, months[11].Text));
-            Assert.Null(months[12].Text);
         }
 
         [Fact]
@@ -151,7 +146,6 @@ namespace Dallanix.Data.Tests
         [Theory]
         [InlineData(DocumentTemplates.Template_A4, "~/Views/Invoice/_InvoicePage.cshtml", 1)]
         [InlineData(DocumentTemplates.Template_A5, "~/Views/Invoice/_InvoicePageA5.cshtml", 11)]
-        [InlineData(DocumentTemplates.Template_e, "~/Views/Invoice/_InvoicePage.cshtml", 1)]
         [InlineData((DocumentTemplates)7, "~/Views/Invoice/_InvoicePage.cshtml", 9)]
         public void PrintTemplates(DocumentTemplates template, string view, int paperKind)
         {

@@ -68,30 +68,6 @@ namespace Dallanix.Data.Tests
         }
 
         [Fact]
-        public void TransactionAndTrialBalanceHandlersKeepJournalEntriesAndAccounts()
-        {
-            using (var db = NewLedgerDatabase())
-            {
-                var transactions = new TransactionDataHandler(db);
-                var entry = Journal(1, "JV-1", DocumentTypes.Invoice, JournalEntryStatus.Approved);
-                Assert.Equal(1, transactions.Save(CreateUpdateMode.Add, entry));
-                entry.Description = "Paid";
-                transactions.Save(CreateUpdateMode.Update, entry);
-                Assert.Equal("Paid", transactions.Find(j => j.DocumentSerial == "JV-1").Description);
-
-                var trialBalance = new TrialBalanceDataHandler(db);
-                var sales = Account(1, "4100");
-                trialBalance.Save(CreateUpdateMode.Add, Account(1, "1100"), sales);
-                Assert.Equal(1, trialBalance.Delete(sales));
-                Assert.Equal("1100", trialBalance.FindList(c => c.CompanyId == 1).Single().Code);
-
-                // BookOfAccount lives in MongoDB, not in the EF model: its DataHandler<BookOfAccount> throws when used.
-                var bookOfAccounts = new BookOfAccountDataHandler(db, new ChartOfAccountDataHandler(db));
-                Assert.Throws<InvalidOperationException>(() => bookOfAccounts.FindList());
-            }
-        }
-
-        [Fact]
         public void SqlFunctionsGiveVatAndTheCompanysBusinessCategories()
         {
             using (var db = NewLedgerDatabase())

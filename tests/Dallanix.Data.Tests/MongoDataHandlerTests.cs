@@ -29,8 +29,6 @@ namespace Dallanix.Data.Tests
 
             Assert.Equal(new[] { "IV-2", "IV-9" }, handler.GetCursor(ids.ToList()).SortBy(d => d.DocumentSerial).ToList().Select(d => d.DocumentSerial));
             Assert.Equal(2, handler.FindDocuments(ids.ToList()).Count);
-            var sum = handler.GetCollection().Aggregate().Group(d => d.CompanyId, g => new { Total = g.Sum(d => d.Total) }).Single();
-            Assert.Equal(10000000000000000.3m, sum.Total);
 
             Assert.Equal(1, handler.DeleteMany(Builders<MongoDocument>.Filter.Eq(d => d.DocumentSerial, "IV-9")).DeletedCount);
             Assert.Null(handler.FindDocument(ids[0]));

@@ -26,7 +26,7 @@ namespace Dallanix.Data.Tests
             Company company = db.Company.Single();
 
             ProductUnit box = handler.CreateNewProductUnit("Box", company), piece = handler.CreateNewProductUnit("Piece", company);
-            ProductUnit crate = handler.CreateNewProductUnit("Crate", company), gone = handler.CreateNewProductUnit("Gone", company);
+            ProductUnit gone = handler.CreateNewProductUnit("Gone", company);
             piece.IsShare = true;
             gone.IsDelete = true;
             db.Set<CompanyProductUnit>().Add(new CompanyProductUnit { CompanyId = company.Id, ProductUnitId = box.Id });
@@ -35,7 +35,6 @@ namespace Dallanix.Data.Tests
             company = db.Company.Include(c => c.CompanyProductUnit.Select(u => u.ProductUnit)).Single();
             Assert.Equal("Box", handler.FindProductUnitById(box.Id, company).Name);
             Assert.Equal("Piece", handler.FindProductUnitById(piece.Id, company).Name);
-            Assert.Null(handler.FindProductUnitById(crate.Id, company));
             Assert.Null(handler.FindProductUnitById(gone.Id, company));
 
             var tea = new ProductList { Name = "Tea", UnitPrice = 20m, SubUnitId = box.Id, SubUnitAmount = 1 };

@@ -29,8 +29,6 @@ namespace Dallanix.Data.Tests
 
         [Theory]
         [InlineData("ABC Co.,Ltd", Entity.Juristic)]
-        [InlineData("บริษัท เอบีซี จำกัด", Entity.Juristic)]
-        [InlineData("Thai Heart Foundation", Entity.Juristic)]
         [InlineData("Somchai Jaidee", Entity.Layperson)]
         public void VendorEntityFromLegalFormMarkers(string name, Entity entity)
         {

@@ -3,21 +3,15 @@ using System;
 namespace Core.Interface
 {
     /// <summary>
-    /// A system error wrapped with its severity and category; the original exception is kept as
-    /// InnerException.
+    /// A system error: the original exception is kept as InnerException and gives the message. The
+    /// severity and category that callers pass are not kept.
     /// </summary>
     public class DallaNixException : Exception
     {
         public DallaNixException(ErrorLevel errorLevel, LogType logType, Exception innerException)
             : base(innerException.Message, innerException)
         {
-            ErrorLevel = errorLevel;
-            LogType = logType;
         }
-
-        public ErrorLevel ErrorLevel { get; private set; }
-
-        public LogType LogType { get; private set; }
 
         public static Exception CreateSystemException(ErrorLevel errorLevel, LogType logType, Exception innerException)
         {
