@@ -1,7 +1,7 @@
 'use strict';
 // Glue between BSON values and mingo for the MongoDB stand-in: converts documents and command
 // parts to what mingo works on (every BSON number becomes an exact Num, see num.js), builds a
-// mingo context whose arithmetic, $sum/$avg and comparisons understand Num, and runs find,
+// mingo context whose $add/$multiply, $sum and $eq understand Num, and runs find,
 // aggregate and update (with $inc/$mul done exactly, and $setOnInsert) through mingo.
 
 const { Int32, Double, Long, Decimal128, ObjectId, Binary, UUID } = require('bson');
@@ -12,7 +12,7 @@ const { updateOne } = require('mingo/updater');
 const util = require('mingo/util');
 const accumulators = require('mingo/operators/accumulator');
 const expressions = require('mingo/operators/expression');
-const { Num, add, sub, mul, div, round, convert } = require('./num');
+const { Num, add, mul } = require('./num');
 
 // mingo tells equal values apart by toString(); Binary's own decodes the bytes as text, which loses bytes
 class Bin extends Binary {
@@ -97,7 +97,6 @@ function fromUpdate(u) {
   const o = {};
   for (const op of Object.keys(u)) {
     const spec = u[op];
-    if (op === '$pop' || op === '$bit') { o[op] = fromBson(spec, 'js'); continue; }
     o[op] = {};
     for (const path of Object.keys(spec)) {
       const v = spec[path];
@@ -143,13 +142,6 @@ function $sum(coll, expr, options) {
   return nums(accumulators.$push(coll, expr, options)).reduce(add, Num.int(0));
 }
 
-function $avg(coll, expr, options) {
-  const data = nums(accumulators.$push(coll, expr, options));
-  if (!data.length) return null;
-  const total = data.reduce(add, Num.int(0));
-  return div(total.type === 'decimal' ? total : convert(total, 'double'), Num.int(data.length));
-}
-
 const args = (obj, expr, options) => {
   const a = evalExpr(obj, expr, options);
   return Array.isArray(a) ? a : [a];
@@ -159,37 +151,9 @@ function fold(fn) {
   return (obj, expr, options) => {
     const a = args(obj, expr, options);
     if (a.some((x) => x === null || x === undefined)) return null;
-    const date = a.find((x) => x instanceof Date);
-    if (date && fn === add) {
-      const ms = a.filter((x) => x !== date).reduce((s, x) => s + Number(x), 0);
-      return new Date(date.getTime() + ms);
-    }
     return a.slice(1).reduce((s, x) => fn(s, x), Num.from(a[0]));
   };
 }
-
-function $subtract(obj, expr, options) {
-  const [a, b] = args(obj, expr, options);
-  if (a === null || a === undefined || b === null || b === undefined) return null;
-  if (a instanceof Date && b instanceof Date) return Num.long(a.getTime() - b.getTime());
-  if (a instanceof Date) return new Date(a.getTime() - Number(b));
-  return sub(a, b);
-}
-
-const rounder = (truncate) => (obj, expr, options) => {
-  const [a, places] = args(obj, expr, options);
-  if (a === null || a === undefined) return null;
-  return round(a, Number(places || 0), truncate);
-};
-
-const converter = (t) => (obj, expr, options) => {
-  const a = evalExpr(obj, expr, options);
-  if (a === null || a === undefined) return null;
-  if (typeof a === 'string') return convert(Num.decimal(a), t);
-  if (typeof a === 'boolean') return convert(Num.int(a ? 1 : 0), t);
-  if (a instanceof Date) return convert(Num.long(a.getTime()), t);
-  return convert(a, t);
-};
 
 const comparer = (test) => (obj, expr, options) => {
   const [a, b] = args(obj, expr, options).map(num1);
@@ -197,20 +161,11 @@ const comparer = (test) => (obj, expr, options) => {
 };
 
 const CONTEXT = Context.init({
-  accumulator: { ...accumulators, $sum, $avg },
+  accumulator: { ...accumulators, $sum },
   expression: {
     ...expressions,
-    $add: fold(add), $multiply: fold(mul), $divide: fold(div), $subtract,
-    $round: rounder(false), $trunc: rounder(true),
-    $abs: (obj, expr, options) => { const a = evalExpr(obj, expr, options); return isNum(a) ? (Num.from(a).valueOf() < 0 ? Num.from(a).neg() : Num.from(a)) : null; },
-    $toDecimal: converter('decimal'), $toDouble: converter('double'), $toInt: converter('int'), $toLong: converter('long'),
+    $add: fold(add), $multiply: fold(mul),
     $eq: comparer((a, b) => util.isEqual(a, b) || ((a === null || a === undefined) && (b === null || b === undefined))),
-    $ne: comparer((a, b) => !(util.isEqual(a, b) || ((a === null || a === undefined) && (b === null || b === undefined)))),
-    $gt: comparer((a, b) => util.compare(a, b) > 0),
-    $gte: comparer((a, b) => util.compare(a, b) >= 0),
-    $lt: comparer((a, b) => util.compare(a, b) < 0),
-    $lte: comparer((a, b) => util.compare(a, b) <= 0),
-    $cmp: comparer((a, b) => Math.sign(util.compare(a, b))),
   },
   pipeline: require('mingo/operators/pipeline'),
   projection: require('mingo/operators/projection'),
@@ -274,31 +229,8 @@ function getPath(doc, path) {
   return v;
 }
 
-// the concrete paths of an update path with positional parts ($, $[], $[id])
-function expandPath(doc, path, query, arrayFilters) {
-  const parts = path.split('.');
-  const i = parts.findIndex((p) => p === '$' || p.startsWith('$['));
-  if (i < 0) return [path];
-  const head = parts.slice(0, i).join('.'), rest = parts.slice(i + 1), p = parts[i];
-  const arr = getPath(doc, head);
-  if (!Array.isArray(arr)) return [];
-  let test = () => true;
-  if (p === '$') {
-    const cond = {};
-    for (const k of Object.keys(query)) if (k === head || k.startsWith(head + '.')) cond[k] = query[k];
-    const q = new Query(cond, OPTIONS);
-    const first = arr.findIndex((e) => { const o = {}; util.setValue(o, head, [e]); return q.test(o); });
-    test = (e, j) => j === first;
-  } else if (p !== '$[]') {
-    const id = p.slice(2, -1);
-    const q = new Query((arrayFilters || []).find((f) => Object.keys(f).some((k) => k === id || k.startsWith(id + '.'))) || {}, OPTIONS);
-    test = (e) => q.test({ [id]: e });
-  }
-  return arr.flatMap((e, j) => (test(e, j) ? expandPath(doc, [head, j, ...rest].join('.'), query, arrayFilters) : []));
-}
-
 // returns { doc, modified } without touching the given document
-function applyUpdate(doc, u, { query = {}, arrayFilters, insert = false } = {}) {
+function applyUpdate(doc, u, { insert = false } = {}) {
   if (Array.isArray(u)) {
     const out = aggregate([doc], u)[0];
     return { doc: out, modified: !util.isEqual(out, doc) };
@@ -322,13 +254,11 @@ function applyUpdate(doc, u, { query = {}, arrayFilters, insert = false } = {}) 
       for (const path of Object.keys(spec)) {
         const by = spec[path];
         if (!isNum(by)) throw new WriteError(14, `Cannot ${op === '$inc' ? 'increment' : 'multiply'} with non-numeric argument: {${path}: ${by}}`);
-        for (const p of expandPath(doc, path, query, arrayFilters)) {
-          const cur = getPath(doc, p);
-          if (cur !== undefined && cur !== null && !isNum(cur))
-            throw new WriteError(14, `Cannot apply ${op} to a value of non-numeric type. {_id: ${doc._id}} has the field '${p}' of non-numeric type`);
-          const val = op === '$inc' ? (cur === undefined || cur === null ? Num.from(by) : add(cur, by)) : mul(cur === undefined || cur === null ? Num.int(0) : cur, by);
-          (m.$set = m.$set || {})[p] = val;
-        }
+        const cur = getPath(doc, path);
+        if (cur !== undefined && cur !== null && !isNum(cur))
+          throw new WriteError(14, `Cannot apply ${op} to a value of non-numeric type. {_id: ${doc._id}} has the field '${path}' of non-numeric type`);
+        const val = op === '$inc' ? (cur === undefined || cur === null ? Num.from(by) : add(cur, by)) : mul(cur === undefined || cur === null ? Num.int(0) : cur, by);
+        (m.$set = m.$set || {})[path] = val;
       }
       continue;
     }
@@ -338,7 +268,7 @@ function applyUpdate(doc, u, { query = {}, arrayFilters, insert = false } = {}) 
   if (!Object.keys(m).length) return { doc: copy, modified: false };
   let res;
   try {
-    res = updateOne([copy], insert ? {} : query, m, { arrayFilters: arrayFilters || [], cloneMode: 'copy' }, OPTIONS);
+    res = updateOne([copy], {}, m, { cloneMode: 'copy' }, OPTIONS);
   } catch (e) {
     throw new WriteError(e instanceof util.MingoError ? 2 : 14, e.message);
   }
@@ -346,7 +276,7 @@ function applyUpdate(doc, u, { query = {}, arrayFilters, insert = false } = {}) 
 }
 
 // the document an upsert inserts: equality fields of the query, then the update
-function upsertDoc(query, u, arrayFilters) {
+function upsertDoc(query, u) {
   const seed = {};
   const collect = (q) => {
     for (const k of Object.keys(q || {})) {
@@ -363,7 +293,7 @@ function upsertDoc(query, u, arrayFilters) {
     const id = u._id !== undefined ? u._id : seed._id;
     doc = id !== undefined ? { _id: id } : {};
     for (const k of Object.keys(u)) if (k !== '_id') doc[k] = u[k];
-  } else doc = applyUpdate(seed, u, { insert: true, arrayFilters }).doc;
+  } else doc = applyUpdate(seed, u, { insert: true }).doc;
   if (doc._id === undefined) doc = { _id: new ObjectId(), ...doc };
   else if (Object.keys(doc)[0] !== '_id') { const { _id, ...rest } = doc; doc = { _id, ...rest }; }
   return doc;

@@ -78,7 +78,6 @@ class Num {
     return Number.isInteger(v) && v >= -2147483648 && v <= 2147483647 && !Object.is(v, -0) ? Num.int(v) : Num.double(v);
   }
   get type() { return this.#t; }
-  get exact() { return this.#c !== null; }
   // exact coefficient/exponent; a double goes through its shortest decimal form
   get parts() {
     if (this.#c !== null) return { c: this.#c, q: this.#q };
@@ -93,11 +92,6 @@ class Num {
     if (this.#c === null) return String(this.#d);
     return this.#q === 0 ? this.#c.toString() : this.#c.toString() + 'E' + this.#q;
   }
-  isZero() { return this.#c === null ? this.#d === 0 : this.#c === 0n; }
-  neg() {
-    if (this.#c === null) return new Num(this.#t, null, 0, -this.#d);
-    return fit(this.#t, -this.#c, this.#q);
-  }
 }
 
 // a result of the given type; int overflows to long, long to double
@@ -109,10 +103,8 @@ function fit(t, c, q) {
   return new Num(t, c, 0, null);
 }
 
-function resultType(a, b, op) {
-  let t = RANK[a.type] >= RANK[b.type] ? a.type : b.type;
-  if (op === 'div' && t !== 'decimal') t = 'double';
-  return t;
+function resultType(a, b) {
+  return RANK[a.type] >= RANK[b.type] ? a.type : b.type;
 }
 
 function special(t, a, b, fn) {
@@ -129,8 +121,6 @@ function add(a, b) {
   return fit(t, x.c * pow10(x.q - q) + y.c * pow10(y.q - q), q);
 }
 
-function sub(a, b) { return add(a, Num.from(b).neg()); }
-
 function mul(a, b) {
   a = Num.from(a); b = Num.from(b);
   const t = resultType(a, b);
@@ -140,45 +130,4 @@ function mul(a, b) {
   return fit(t, x.c * y.c, x.q + y.q);
 }
 
-function div(a, b) {
-  a = Num.from(a); b = Num.from(b);
-  const t = resultType(a, b, 'div');
-  if (t === 'double') return Num.double(a.valueOf() / b.valueOf());
-  const x = a.parts, y = b.parts;
-  if (!x || !y || y.c === 0n) return special(t, a, b, (u, v) => u / v);
-  // enough digits for 34 significant ones, then drop trailing zeros down to the ideal exponent
-  const k = DIGITS + 2 + abs(y.c).toString().length;
-  let c = (x.c * pow10(k)) / y.c, q = x.q - y.q - k;
-  const r = roundTo(c, q); c = r.c; q = r.q;
-  const ideal = x.q - y.q;
-  while (q < ideal && c % 10n === 0n && c !== 0n) { c /= 10n; q++; }
-  if (c === 0n) q = ideal;
-  return new Num('decimal', c, q, null);
-}
-
-// round (half to even) or truncate to `places` decimal places, keeping the type
-function round(a, places, truncate) {
-  a = Num.from(a);
-  if (a.type === 'double') {
-    const f = 10 ** places, v = a.valueOf() * f;
-    let r = truncate ? Math.trunc(v) : Math.round(v);
-    if (!truncate && Math.abs(v % 1) === 0.5 && r % 2 !== 0) r -= 1;
-    return Num.double(r / f);
-  }
-  const p = a.parts;
-  if (!p || p.q >= -places) return a;
-  const div = pow10(-places - p.q);
-  let quo = abs(p.c) / div;
-  const rem = abs(p.c) % div;
-  if (!truncate && (rem * 2n > div || (rem * 2n === div && quo % 2n === 1n))) quo += 1n;
-  return fit(a.type, p.c < 0n ? -quo : quo, -places);
-}
-
-function convert(a, t) {
-  a = Num.from(a);
-  if (t === 'double') return Num.double(a.valueOf());
-  if (t === 'decimal') return a.type === 'double' ? Num.decimal(String(a.valueOf())) : a.exact ? new Num('decimal', a.parts.c, a.parts.q, null) : Num.decimal(String(a.valueOf()));
-  return fit(t, a.bigint, 0);
-}
-
-module.exports = { Num, add, sub, mul, div, round, convert };
+module.exports = { Num, add, mul };

@@ -4,12 +4,12 @@
 // official drivers: the OP_QUERY handshake (answered with OP_REPLY) and OP_MSG with document
 // sequences. BSON is read and written by the `bson` package; queries, updates, sorting, projection
 // and aggregation are run by `mingo` (glue in engine.js; exact numbers, Decimal128 included, in num.js).
-// Commands: hello/isMaster, ping, buildInfo, getLastError, insert, update (multi, upsert,
+// Commands: hello/isMaster, ping, buildInfo, insert, update (multi, upsert,
 // $setOnInsert), delete, find, getMore, killCursors, aggregate, count, distinct, findAndModify,
-// listIndexes, createIndexes, drop, dropDatabase, listCollections, endSessions and the
+// listIndexes, createIndexes, drop, endSessions and the
 // bulkWrite admin command (client bulk writes). _id is unique (error 11000) and generated when missing.
 // Not supported: authentication, transactions, compression, change streams, unique secondary
-// indexes (indexes are only recorded), $out/$merge.
+// indexes (indexes are only recorded), $out/$merge, positional update paths and arrayFilters.
 // Start: node server.js --port N   (listens on 127.0.0.1:N, default 27017)
 
 const net = require('net');
@@ -79,17 +79,17 @@ function insertDoc(c, ns, doc) {
 }
 
 // one update statement: { n, nModified, upserted }
-function updateDocs(c, ns, q, u, { multi, upsert, arrayFilters, sort }) {
+function updateDocs(c, ns, q, u, { multi, upsert, sort }) {
   let matches = E.find(docsOf(c), q, { sort });
   if (!multi) matches = matches.slice(0, 1);
   if (!matches.length) {
     if (!upsert) return { n: 0, nModified: 0 };
-    const doc = insertDoc(c, ns, E.upsertDoc(q, u, arrayFilters));
+    const doc = insertDoc(c, ns, E.upsertDoc(q, u));
     return { n: 1, nModified: 0, upserted: doc._id };
   }
   let nModified = 0;
   for (const doc of matches) {
-    const r = E.applyUpdate(doc, u, { query: q, arrayFilters });
+    const r = E.applyUpdate(doc, u);
     if (r.modified) { c.docs.set(E.idKey(doc._id), r.doc); nModified++; }
   }
   return { n: matches.length, nModified };
@@ -119,7 +119,6 @@ const commands = {
   hello, ismaster: hello,
   ping: () => ({ ok: OK() }),
   buildinfo: () => ({ version: '7.0.0', gitVersion: 'stand-in', versionArray: [7, 0, 0, 0].map((x) => new Int32(x)), bits: new Int32(64), maxBsonObjectSize: MAX_BSON, ok: OK() }),
-  getlasterror: () => ({ n: 0, err: null, ok: OK() }),
   endsessions: () => ({ ok: OK() }),
 
   insert(cmd, db) {
@@ -140,7 +139,7 @@ const commands = {
     (cmd.updates || []).some((s, i) => {
       try {
         const r = updateDocs(c, ns, E.fromQuery(s.q || {}), E.fromUpdate(s.u), {
-          multi: s.multi, upsert: s.upsert, arrayFilters: s.arrayFilters && E.fromQuery(s.arrayFilters), sort: s.sort && E.fromBson(s.sort, 'js'),
+          multi: s.multi, upsert: s.upsert, sort: s.sort && E.fromBson(s.sort, 'js'),
         });
         n += r.n; nModified += r.nModified;
         if (r.upserted !== undefined) upserted.push({ index: i, _id: r.upserted });
@@ -209,7 +208,6 @@ const commands = {
     const name = collName(cmd, Object.keys(cmd)[0]), ns = `${db}.${name}`, c = getColl(db, name, true);
     const q = E.fromQuery(cmd.query || {}), fields = E.fromProjection(cmd.fields);
     const doc = E.find(docsOf(c), q, { sort: cmd.sort && E.fromBson(cmd.sort, 'js'), limit: 1 })[0];
-    const arrayFilters = cmd.arrayFilters && E.fromQuery(cmd.arrayFilters);
     try {
       if (cmd.remove) {
         if (doc) c.docs.delete(E.idKey(doc._id));
@@ -217,12 +215,12 @@ const commands = {
       }
       const u = E.fromUpdate(cmd.update);
       if (doc) {
-        const r = E.applyUpdate(doc, u, { query: q, arrayFilters });
+        const r = E.applyUpdate(doc, u);
         if (r.modified) c.docs.set(E.idKey(doc._id), r.doc);
         return { lastErrorObject: { n: 1, updatedExisting: true }, value: E.project(cmd.new ? r.doc : doc, fields), ok: OK() };
       }
       if (!cmd.upsert) return { lastErrorObject: { n: 0, updatedExisting: false }, value: null, ok: OK() };
-      const nd = insertDoc(c, ns, E.upsertDoc(q, u, arrayFilters));
+      const nd = insertDoc(c, ns, E.upsertDoc(q, u));
       return { lastErrorObject: { n: 1, updatedExisting: false, upserted: nd._id }, value: cmd.new ? E.project(nd, fields) : null, ok: OK() };
     } catch (e) {
       if (e instanceof E.WriteError) throw new CommandError(e.code, e.code === 11000 ? 'DuplicateKey' : 'BadValue', e.message);
@@ -250,18 +248,6 @@ const commands = {
     return { nIndexesWas: c.indexes.length, ns: `${db}.${name}`, ok: OK() };
   },
 
-  dropdatabase(cmd, db) {
-    dbs.delete(db);
-    return { dropped: db, ok: OK() };
-  },
-
-  listcollections(cmd, db) {
-    const d = dbs.get(db) || new Map();
-    let infos = [...d.keys()].map((name) => ({ name, type: 'collection', options: {}, info: { readOnly: false }, idIndex: { v: 2, key: { _id: 1 }, name: '_id_' } }));
-    if (cmd.filter) infos = E.find(infos.map((x) => E.fromBson(x)), E.fromQuery(cmd.filter));
-    return cursorReply(`${db}.$cmd.listCollections`, infos, num(cmd.cursor && cmd.cursor.batchSize), false);
-  },
-
   // client bulk write (admin command of MongoDB 8.0)
   bulkwrite(cmd) {
     const nsInfo = (cmd.nsInfo || []).map((x) => String(x.ns)), ordered = cmd.ordered !== false;
@@ -276,7 +262,7 @@ const commands = {
           results.push({ ok: OK(), idx, n: 1 });
         } else if (kind === 'update') {
           const r = updateDocs(c, ns, E.fromQuery(op.filter || {}), E.fromUpdate(op.updateMods), {
-            multi: op.multi, upsert: op.upsert, arrayFilters: op.arrayFilters && E.fromQuery(op.arrayFilters), sort: op.sort && E.fromBson(op.sort, 'js'),
+            multi: op.multi, upsert: op.upsert, sort: op.sort && E.fromBson(op.sort, 'js'),
           });
           if (r.upserted !== undefined) counts.nUpserted++; else counts.nMatched += r.n;
           counts.nModified += r.nModified;
