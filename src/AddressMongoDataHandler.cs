@@ -64,8 +64,9 @@ namespace Dallanix.Data
             var collectionProvince = _context.Database.GetCollection<Province>(MongoDBCollection.Province.ToString());
             var builderProvince = Builders<Province>.Filter;
             var filterProvince = builderProvince.Eq(p => p.ProvinceCode, provinceCode);
-            // Only the first province with this code is used.
+            // Only the first province with this code is used; an unknown code gives no amphurs.
             var resultProvince = collectionProvince.Find(filterProvince).FirstOrDefault();
+            if (resultProvince == null) return new List<Amphur>();
 
             var collection = _context.Database.GetCollection<Amphur>(MongoDBCollection.Amphur.ToString());
             var builder = Builders<Amphur>.Filter;
@@ -81,8 +82,9 @@ namespace Dallanix.Data
             var collectionAmphur = _context.Database.GetCollection<Amphur>(MongoDBCollection.Amphur.ToString());
             var builderAmphur = Builders<Amphur>.Filter;
             var filterAmphur = builderAmphur.Eq(a => a.AmphurCode, amphurCode);
-            // Only the first amphur with this code is used.
+            // Only the first amphur with this code is used; an unknown code gives no districts.
             var resultAmphur = collectionAmphur.Find(filterAmphur).FirstOrDefault();
+            if (resultAmphur == null) return new List<District>();
 
             var collection = _context.Database.GetCollection<District>(MongoDBCollection.District.ToString());
             var builder = Builders<District>.Filter;

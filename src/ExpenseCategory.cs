@@ -67,8 +67,10 @@ namespace Dallanix.Data
                             Name = _item.Name
                         };
 
-                        // Saved immediately so that the database-assigned id is available below.
+                        // Saved immediately, linked to the company, so that the database-assigned
+                        // id is available below and the next lookup finds the category.
                         _context.ExpenseCategory.Add(_e);
+                        company.CompanyExpenseCategory.Add(new CompanyExpenseCategory { CompanyId = company.Id, ExpenseCategory = _e });
                         _context.SaveChanges();
 
                         _item.Id = _e.Id;

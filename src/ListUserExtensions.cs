@@ -16,14 +16,14 @@ namespace Dallanix.Data
         }
 
         /// <summary>
-        /// An empty last name gives the first name alone, with no trailing space.
+        /// A null or empty last name gives the first name alone, with no trailing space.
         /// </summary>
         public static Object ToTokenInputJson(this User user)
         {
             return new
             {
                 id = user.Id,
-                name = user.Lastname != String.Empty ? user.Firstname + " " + user.Lastname : user.Firstname,
+                name = !String.IsNullOrEmpty(user.Lastname) ? user.Firstname + " " + user.Lastname : user.Firstname,
                 email = user.Email,
                 mobile = user.Mobile,
                 referralCode = user.ReferralCode

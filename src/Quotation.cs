@@ -19,8 +19,8 @@ namespace Dallanix.Data
 
         public long? ApprovedBy { get; set; }
         /// <summary>
-        /// No ForeignKey attributes in this class. Navigations pair with their ids only through
-        /// Entity Framework naming conventions, so renaming either side can break the link.
+        /// No ForeignKey attributes in this class: InvoicingEntities.OnModelCreating pairs the
+        /// navigations with their ids (ApprovedByUser with ApprovedBy, CreatedByUser with CreatedBy).
         /// </summary>
         public virtual User ApprovedByClient { get; set; }
         public long? ApprovedByClientId { get; set; }

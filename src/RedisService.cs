@@ -21,8 +21,7 @@ namespace Dallanix.Data
                 {
                     EndPoints =
                     {
-                        {_redisEndPoint},
-                        {"6379"}
+                        {_redisEndPoint, 6379}
                     },
                     AbortOnConnectFail = false,
                 };
@@ -37,7 +36,9 @@ namespace Dallanix.Data
             }
             catch (Exception ex)
             {
+                // Rethrown, so every use of the service reports the setup error.
                 Logger.Write(ex);
+                throw;
             }
         }
 

@@ -20,7 +20,7 @@ namespace Dallanix
                 // unreachable and keeps retrying in the background.
                 var redisOptions = new ConfigurationOptions()
                 {
-                    EndPoints = { _redisEndPoint, "6379" },
+                    EndPoints = { { _redisEndPoint, 6379 } },
                     AbortOnConnectFail = false
                 };
                 // Nothing connects until Connection is first read; Lazy is thread-safe by default,
@@ -32,7 +32,9 @@ namespace Dallanix
             }
             catch (Exception e)
             {
+                // Rethrown, so every use of the service reports the setup error.
                 Logger.Write(e);
+                throw;
             }
         }
 

@@ -29,7 +29,7 @@ namespace Dallanix.Data.Exceptions
         /// <summary>
         /// User ไม่ได้ Login
         /// </summary>
-        NotLoggedIn = 5004,
+        NotLoggedIn = 5007,
         /// <summary>
         /// ให้ข้อมูล TransactionType ผิด
         /// </summary>

@@ -1,6 +1,7 @@
 namespace Dallanix.Data.Exceptions {
   using System;
   using System.Collections.Generic;
+  using System.Linq;
   using System.Security;
   using System.Text;
 
@@ -46,7 +47,7 @@ namespace Dallanix.Data.Exceptions {
     /// <param name="code"></param>
     /// <param name="productItems"></param>
     public FlowInventoryException(InventoryExceptionCode code, List<Models.Mongo.ProductItem> productItems)
-      : base(code.ToString() + ": " + productItems.ToString()) {
+      : base(code.ToString() + ": " + string.Join(", ", productItems.Select(p => p.Name))) {
         this.Code = code;
     }
   }

@@ -87,14 +87,14 @@ namespace Dallanix.Data.Extensions {
     /// <param name="DocType">Document Type</param>
     /// <returns>Verb text</returns>
     public static string ToActionText<T>(this T ResourceName, Company CurrentCompany, DocumentTypes DocType) {
-      // ResourceName is not used; the verb is always the Create label.
+      // ResourceName is the verb put before the title.
       CultureType _culture = (CultureType)System.Enum.Parse(typeof(CultureType), System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName, true);
 
       if (_culture == CultureType.English) {
-        return LblAccountingHubShared.Create + " " + CurrentCompany.GetHeaderText(DocType);
+        return ResourceName + " " + CurrentCompany.GetHeaderText(DocType);
       }
       else {
-        return LblAccountingHubShared.Create + "" + CurrentCompany.GetHeaderText(DocType);
+        return ResourceName + "" + CurrentCompany.GetHeaderText(DocType);
       }
     }
 
@@ -219,9 +219,8 @@ namespace Dallanix.Data.Extensions {
     public static Contact SplitAddress(this Contact _company, AddressLanguange _addressLanguage) {
       if (_addressLanguage == AddressLanguange.local) {
         if (_company.AddressLocal != null && _company.AddressLocal.Trim() != string.Empty) {
-          // The contact version splits only on the platform newline, so text using bare "\n" on
-          // Windows stays on one line.
-          var arr = _company.AddressLocal.Trim().Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries);
+          // Splits on both the platform newline and a bare "\n", as the company version does.
+          var arr = _company.AddressLocal.Trim().Split(new string[] { System.Environment.NewLine, "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
           //Existing business logic
           _company.AddressLocal = arr[0].Trim();
           _company.AddressLocalLine2 = arr.Length > 1 ? arr[1].Trim() : string.Empty;
@@ -248,7 +247,7 @@ namespace Dallanix.Data.Extensions {
       }
       else {
         if (_company.AddressForeign != null && _company.AddressForeign.Trim() != string.Empty) {
-          var arr = _company.AddressForeign.Trim().Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries);
+          var arr = _company.AddressForeign.Trim().Split(new string[] { System.Environment.NewLine, "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
           _company.AddressForeign = arr[0].Trim();
           _company.AddressForeignLine2 = arr.Length > 1 ? arr[1].Trim() : string.Empty;
 
@@ -546,9 +545,9 @@ namespace Dallanix.Data.Extensions {
     /// </value>
     public static IEnumerable<Core.ListItem> FullMonthsList {
       get {
-        // InvariantInfo.MonthNames has 13 entries, the last empty, so the list ends with Value
-        // "13" whose key is "Full".
-        return System.Globalization.DateTimeFormatInfo.InvariantInfo.MonthNames
+        // InvariantInfo.MonthNames has 13 entries, the last empty; only the twelve months are
+        // listed.
+        return System.Globalization.DateTimeFormatInfo.InvariantInfo.MonthNames.Take(12)
                 .Select(
                     (monthName, index) =>
                     new Core.ListItem { Value = (index + 1).ToString(), Text = LblCommon.ResourceManager.GetString(monthName + "Full") });

@@ -435,7 +435,7 @@ namespace Dallanix.Data.Extensions
 
         public static IMongoDocument SplitAddress(this IMongoDocument CurrentDocument)
         {
-            if (CurrentDocument.ContactAddress != null && !CurrentDocument.ContactAddress.Equals(string.Empty))
+            if (CurrentDocument.ContactAddress != null && !CurrentDocument.ContactAddress.Trim().Equals(string.Empty))
             {
                 // Both the platform newline and a bare "\n" are separators, and empty entries are
                 // dropped, so blank lines do not shift the lines.

@@ -256,9 +256,8 @@ namespace Dallanix.Data.Extensions {
       // title attribute as a tooltip.
       if (_returnValue.Split('/').Length > 2) {
         string[] ArrayOfText = _returnValue.Split('/');
-        // The title is inserted into HTML without encoding, so a quote or '<' in a configured
-        // title becomes part of the markup.
-        _returnValue = "<span title='" + _returnValue + "'>" + ArrayOfText[0] + "/" + ArrayOfText[1] + "...</span>";
+        // The title is HTML-encoded, so a quote or '<' in a configured title stays text.
+        _returnValue = "<span title='" + System.Net.WebUtility.HtmlEncode(_returnValue) + "'>" + System.Net.WebUtility.HtmlEncode(ArrayOfText[0] + "/" + ArrayOfText[1]) + "...</span>";
       }
       return _returnValue;
     }

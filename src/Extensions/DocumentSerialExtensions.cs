@@ -133,8 +133,9 @@ namespace Dallanix.Data.Extensions
 
             // The cache holds one less than the procedure's result because
             // GetDocumentSerialFromRedis adds one on read. A result of 15 is stored as 14 and read
-            // back as 15.
-            SetDocumentSerialToRedis(CurrentCompany, DocType, DocumentDate, CurrentCompany.CompanyPreferences.RunningNumberType, lastRunningNumber - 1);
+            // back as 15. Withholding tax and inventory adjustments are cached under the ByMonth
+            // key that InitDocumentSerialTicket reads for them.
+            SetDocumentSerialToRedis(CurrentCompany, DocType, DocumentDate, DocType == DocumentTypes.WITHHOLDING_TAX || DocType == DocumentTypes.ADJUST_INVENTORY ? RunningNumberType.ByMonth : CurrentCompany.CompanyPreferences.RunningNumberType, lastRunningNumber - 1);
         }
         /// <summary>
         /// Same job as SetDocumentSerialTicket, but through dbo.GenerateDocumentSerial4. That
@@ -173,8 +174,8 @@ namespace Dallanix.Data.Extensions
             lastRunningNumber = Convert.ToInt32(nextRunningNumber.Value);
 
             // The minus one keeps the same convention as SetDocumentSerialTicket, so the next
-            // cache read yields the procedure's value.
-            SetDocumentSerialToRedis(currentCompany, documentType, documentDate, currentCompany.CompanyPreferences.RunningNumberType, lastRunningNumber - 1);
+            // cache read yields the procedure's value, under the same key as SetDocumentSerialTicket.
+            SetDocumentSerialToRedis(currentCompany, documentType, documentDate, documentType == DocumentTypes.WITHHOLDING_TAX || documentType == DocumentTypes.ADJUST_INVENTORY ? RunningNumberType.ByMonth : currentCompany.CompanyPreferences.RunningNumberType, lastRunningNumber - 1);
         }
         public static void GetRecentDocumentSerialTicket(this Company CurrentCompany, InvoicingEntities db, DocumentTypes DocType, RunningNumberType DocumentRunningType, DateTime DocumentDate, long? DocumentSerialNoPrefix = null)
         {
@@ -310,8 +311,8 @@ namespace Dallanix.Data.Extensions
                     }
                 default:
                     {
-                        // The cache key follows the company's RunningNumberType. Default and
-                        // ByYearMonth keys carry no date part.
+                        // The cache key follows the company's RunningNumberType. The Default key
+                        // carries no date part, the ByYearMonth key the year.
                         RunningNumber = GetDocumentSerialFromRedis(CurrentCompany, DocType, DocumentDate, CurrentCompany.CompanyPreferences.RunningNumberType);
                         switch (CurrentCompany.CompanyPreferences.RunningNumberType)
                         {
@@ -893,8 +894,8 @@ namespace Dallanix.Data.Extensions
         /// Returns the cached last number plus one, or 0 for a miss, a stored 0, or any Redis or
         /// conversion failure. Callers treat 0 as "look in the database". The key is
         /// "DocumentSerial:{companyId}:{type}", with ":{year}:{month}" added for ByMonth,
-        /// ":{year}:{month}:{day}" for ByDay, and ":{year}" for ByYear. Company 42, type 3, ByMonth
-        /// in month 7 of year Y gives "DocumentSerial:42:3:Y:7".
+        /// ":{year}:{month}:{day}" for ByDay, and ":{year}" for ByYear and ByYearMonth. Company 42,
+        /// type 3, ByMonth in month 7 of year Y gives "DocumentSerial:42:3:Y:7".
         /// </summary>
         public static int GetDocumentSerialFromRedis(Company CurrentCompany, DocumentTypes DocType, DateTime Date, RunningNumberType RunningType)
         {
@@ -909,9 +910,9 @@ namespace Dallanix.Data.Extensions
                         key = key + ":" + Date.Year.ToString() + ":" + Date.Month.ToString(); break;
                     case RunningNumberType.ByDay:
                         key = key + ":" + Date.Year.ToString() + ":" + Date.Month.ToString() + ":" + Date.Day.ToString(); break;
-                    // Default and ByYearMonth use the key with no date part.
+                    // Default uses the key with no date part; ByYearMonth counts per year.
                     default:
-                        if (RunningType == RunningNumberType.ByYear)
+                        if (RunningType == RunningNumberType.ByYear || RunningType == RunningNumberType.ByYearMonth)
                         {
                             key = key + ":" + Date.Year.ToString();
                         }
@@ -946,7 +947,7 @@ namespace Dallanix.Data.Extensions
                     case RunningNumberType.ByDay:
                         key = key + ":" + Date.Year.ToString() + ":" + Date.Month.ToString() + ":" + Date.Day.ToString(); break;
                     default:
-                        if (RunningType == RunningNumberType.ByYear)
+                        if (RunningType == RunningNumberType.ByYear || RunningType == RunningNumberType.ByYearMonth)
                         {
                             key = key + ":" + Date.Year.ToString();
                         }

@@ -12,8 +12,7 @@ namespace Dallanix.Data.Extensions
             switch (_range)
             {
                 case DataRange.TODAY:
-                    // This matches the whole current month and year, not only the current day.
-                    _query = _query.DynamicWhereDateType(_dateType, (ob) => ob.PublishedOn.Month == DateTime.Now.Month && ob.PublishedOn.Year == DateTime.Now.Year, (ob) => (ob.DatePayment.HasValue && ob.DatePayment.Value.Month == DateTime.Now.Month) && (ob.DatePayment.HasValue && ob.DatePayment.Value.Year == DateTime.Now.Year));
+                    _query = _query.DynamicWhereDateType(_dateType, (ob) => ob.PublishedOn.Day == DateTime.Now.Day && ob.PublishedOn.Month == DateTime.Now.Month && ob.PublishedOn.Year == DateTime.Now.Year, (ob) => (ob.DatePayment.HasValue && ob.DatePayment.Value.Day == DateTime.Now.Day) && (ob.DatePayment.HasValue && ob.DatePayment.Value.Month == DateTime.Now.Month) && (ob.DatePayment.HasValue && ob.DatePayment.Value.Year == DateTime.Now.Year));
                     break;
                 case DataRange.MONTH:
                     _query = _query.DynamicWhereDateType(_dateType, (ob) => ob.PublishedOn.Month == _month && ob.PublishedOn.Year == _year, (ob) => (ob.DatePayment.HasValue && ob.DatePayment.Value.Month == _month) && (ob.DatePayment.HasValue && ob.DatePayment.Value.Year == _year));

@@ -35,9 +35,9 @@ namespace Dallanix.Data.Extensions
                     break;
                 case DataRange.Quarterly:
 
-                    // Quarterly filters only on the current year, not a quarter.
+                    // The current quarter of the current year.
                     _query = _query.DynamicWhereDateType(_dateType, (ob) =>
-                        ob.DocumentDate.Year == DateTime.Now.Year);
+                        (ob.DocumentDate.Month - 1) / 3 == (DateTime.Now.Month - 1) / 3 && ob.DocumentDate.Year == DateTime.Now.Year);
 
                     break;
                 case DataRange.Year:

@@ -215,12 +215,16 @@ namespace Dallanix.Data.Extensions
                     }
 
                     // Every other column is treated as a text Contains search on upper-cased
-                    // values.
+                    // values; another value-type column (decimal, DateTime, ...) is searched in its
+                    // text form, a nullable one's null as null.
                     var desiredValue = Expression.Constant(filterOption.ColumnValue.ToUpper());
+                    if (pi != null && pi.PropertyType.IsValueType)
+                        propertyExpression = Nullable.GetUnderlyingType(pi.PropertyType) == null ? (Expression)Expression.Call(propertyExpression, "ToString", null)
+                            : Expression.Condition(Expression.Property(propertyExpression, "HasValue"), Expression.Call(Expression.Property(propertyExpression, "Value"), "ToString", null), Expression.Constant(null, typeof(string)));
              
                     var lambdaWithParameters = Expression.Lambda<Func<T, object>>(propertyExpression, argParam);
                     Expression containsMethod = null;
-                    ConstantExpression nullConstant = Expression.Constant(null, pi.PropertyType);
+                    ConstantExpression nullConstant = Expression.Constant(null, propertyExpression.Type);
                     BinaryExpression notNullExpression;
                     Expression<Func<T, bool>> contiansCondition, notNullCondition, fullCondition;
 

@@ -66,13 +66,12 @@ namespace Dallanix.Data.Extensions
 
         public static void AddDocumentReferences(this List<DocumentReference> _references, long _documentId, string _documentSerial, DocumentTypes _documentType, long _companyId, InvoicingEntities _context, DocumentReferenceTypes? _documentReferenceType = null)
         {
-            // The filter compares the references' DocumentId and DocumentType, which the loop
-            // below overwrites with _documentId and _documentType. So if any references are
-            // passed, all existing rows for this document match and are removed, and an empty list
-            // removes none.
+            // The loop below stamps every passed reference with _documentId and _documentType,
+            // so if any references are passed, all existing rows for this document are removed,
+            // and an empty list removes none.
             _context.DocumentReference.Where(ct => ct.DocumentId == _documentId && ct.DocumentType == _documentType)
                                .ToList()
-                               .Where(a => _references.Where(b => b.DocumentId == a.DocumentId && b.DocumentType == a.DocumentType).Count() > 0)
+                               .Where(a => _references.Count > 0)
                                .ToList()
                                .ForEach(ct =>
                                {

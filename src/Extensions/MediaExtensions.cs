@@ -16,7 +16,7 @@ namespace Dallanix.Data.Extensions
             {
                 // This new gallery exists only in the parameter, so the caller never sees it and
                 // its Id is still unset.
-                _gallery = new Gallery() { Name = _galleryName, Description = LblAccountingHubShared.Attachment };
+                _gallery = new Gallery() { Name = _galleryName, Description = LblAccountingHubShared.Attachment, Media = new List<Media>() };
             }
 
             // Media is matched by Url, so uploading the same Url twice adds only one entry.
@@ -43,7 +43,7 @@ namespace Dallanix.Data.Extensions
             var _filesToDelete = new List<Core.Util.FileUploadHelper.UploadedFileInfo>();
             if (_gallery == null)
             {
-                _gallery = new Gallery() { Name = _galleryName, Description = LblAccountingHubShared.Attachment };
+                _gallery = new Gallery() { Name = _galleryName, Description = LblAccountingHubShared.Attachment, Media = new List<Media>() };
             }
 
             _fileInfo.ForEach(file =>
@@ -83,6 +83,7 @@ namespace Dallanix.Data.Extensions
             // An empty sub-path key saves files directly under the company's "documents/" prefix.
             fileUploadSettings.SubPaths.Add("", new FileUploadHelper.UploadConfiguration());
             FileUploadHelper.SaveUploadedFile(_filesToUpload, fileUploadSettings);
+            FileUploadHelper.DeleteUploadedFile(_filesToDelete, fileUploadSettings);
             // Temp files are cleared for the whole company prefix, not only for the files in this
             // call.
             FileUploadHelper.ClearTempFiles(_currentCompany.Id.ToString() + "/documents/");

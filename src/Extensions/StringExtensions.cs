@@ -20,9 +20,9 @@ namespace Dallanix.Data.Extensions {
     public static DateTime ToAISDateTime(this string str, AISDateTimeFormat format = AISDateTimeFormat.YearMonthDay) {
       try {
         if (format == AISDateTimeFormat.YearMonthDay) {
-          // Expects text like "20240131:235959"; the current culture affects only
-          // culture-sensitive parts of parsing.
-          return DateTime.ParseExact(str, "yyyyMMdd:HHmmss", CultureInfo.CurrentCulture);
+          // Expects text like "20240131:235959", read in the Gregorian calendar whatever the
+          // current culture.
+          return DateTime.ParseExact(str, "yyyyMMdd:HHmmss", CultureInfo.InvariantCulture);
         }
 
         // Formats other than YearMonthDay give DateTime.MinValue, not an error.

@@ -108,8 +108,8 @@ namespace Dallanix.Data.Handlers
             }
 
             // The text match is case-insensitive and runs over every index value of the row; a
-            // null filter is not string.Empty and still reaches this clause.
-            if (filter != string.Empty)
+            // null or empty filter matches every row.
+            if (!string.IsNullOrEmpty(filter))
             {
                 filterquery = filterquery
                     & filterbuilder.Where(eq => eq.BookOfAccountIndex
@@ -480,7 +480,7 @@ namespace Dallanix.Data.Handlers
                     // The bulk write is cancelled after the configured delay in seconds; the
                     // insert and the shift are sent together in one BulkWrite, which is not a
                     // transaction, so a failure can leave only one of them applied.
-                    var cts = new CancellationTokenSource(_cancellationTokenDelay);
+                    using var cts = new CancellationTokenSource(_cancellationTokenDelay);
                     var ct = cts.Token;
                     BookOfAccountsCollection.BulkWrite(bulk, null, ct);
                 }
@@ -558,7 +558,7 @@ namespace Dallanix.Data.Handlers
                       filterUpdate, updateBalance);
                     bulkPrev.Add(insertManyPrev);
 
-                    var ctsPrev = new CancellationTokenSource(_cancellationTokenDelay);
+                    using var ctsPrev = new CancellationTokenSource(_cancellationTokenDelay);
                     var ctPrev = ctsPrev.Token;
 
                     BookOfAccountsCollection.BulkWrite(bulkPrev, null, ctPrev);
@@ -645,7 +645,7 @@ namespace Dallanix.Data.Handlers
                     .Set(b => b.ModifiedOn, DateTime.Now);
                 var updateOne = new UpdateOneModel<BookOfAccount>(filter, updateDeletedrowBookOfAccount);
                 bulk.Add(updateOne);
-                var cts = new CancellationTokenSource(_cancellationTokenDelay);
+                using var cts = new CancellationTokenSource(_cancellationTokenDelay);
                 var ct = cts.Token;
                 BookOfAccountsCollection.BulkWrite(bulk, null, ct);
             }

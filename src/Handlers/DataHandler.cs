@@ -114,9 +114,10 @@ namespace Dallanix.Data.Handlers
                         foreach (var navigationProperty in navigationProperties)
                         {
                             // Each navigation expression is compiled on every item; a navigation
-                            // that returns null makes db.Entry throw.
+                            // that is null on the item is skipped.
                             var navigationResult = navigationProperty.Compile().Invoke(item);
-                            db.Entry(navigationResult).State = System.Data.Entity.EntityState.Modified;
+                            if (navigationResult != null)
+                                db.Entry(navigationResult).State = System.Data.Entity.EntityState.Modified;
                         }
                     }
                 }
@@ -200,7 +201,8 @@ namespace Dallanix.Data.Handlers
                     foreach (var navigationProperty in navigationProperties)
                     {
                         var navigationResult = navigationProperty.Compile().Invoke(item);
-                        db.Entry(navigationResult).State = System.Data.Entity.EntityState.Modified;
+                        if (navigationResult != null)
+                            db.Entry(navigationResult).State = System.Data.Entity.EntityState.Modified;
                     }
                 }
             }

@@ -63,8 +63,8 @@ namespace Dallanix.Data.Handlers
         }
 
         /// <summary>
-        /// Only Create adds items; for any other mode the loop attaches nothing and SaveChanges
-        /// saves only what the context already tracks.
+        /// Create adds items and Update attaches them as modified; for any other mode the loop
+        /// attaches nothing and SaveChanges saves only what the context already tracks.
         /// </summary>
         public void Save(CreateUpdateMode _mode, params ProductList[] items)
         {
@@ -75,6 +75,10 @@ namespace Dallanix.Data.Handlers
                     if (_mode == CreateUpdateMode.Create)
                     {
                         db.ProductList.Add(_item);
+                    }
+                    else if (_mode == CreateUpdateMode.Update)
+                    {
+                        db.Entry(_item).State = EntityState.Modified;
                     }
                 }
 

@@ -82,12 +82,12 @@ namespace Dallanix.Data.Handlers
 
         /// <summary>
         /// With no settings passed, a fresh document with feature flags off is inserted; otherwise
-        /// the passed settings are replaced in place. On any failure the result is null or an empty
-        /// CompanyGlobalSetting, never an exception.
+        /// the passed settings are replaced in place. On any failure the result is null, never an
+        /// exception.
         /// </summary>
         public CompanyGlobalSetting SetDefaultSettings(long CompanyId, string remark, CompanyGlobalSetting companyGlobalSettings = null)
         {
-            var obj = new CompanyGlobalSetting();
+            CompanyGlobalSetting obj = null;
             try
             {
                 var item = companyGlobalSettings == null ? new CompanyGlobalSetting() : companyGlobalSettings;
@@ -140,10 +140,9 @@ namespace Dallanix.Data.Handlers
 
         public DocumentsRemark SetSalesDocumentsRemark(CompanyGlobalSetting gbSetting, string CurrentRemarks)
         {
-            // The remarks object is always recreated first, so every null check below is true and
-            // all seven document types get CurrentRemarks; any earlier per-document remarks are
-            // discarded.
-            gbSetting.DocumentsRemark = new DocumentsRemark();
+            // Existing per-document remarks are kept; only the document types without one get
+            // CurrentRemarks.
+            gbSetting.DocumentsRemark = gbSetting.DocumentsRemark ?? new DocumentsRemark();
             gbSetting.DocumentsRemark.Quotation = gbSetting.DocumentsRemark.Quotation == null ? CurrentRemarks : gbSetting.DocumentsRemark.Quotation;
             gbSetting.DocumentsRemark.BillingNote = gbSetting.DocumentsRemark.BillingNote == null ? CurrentRemarks : gbSetting.DocumentsRemark.BillingNote;
             gbSetting.DocumentsRemark.Invoice = gbSetting.DocumentsRemark.Invoice == null ? CurrentRemarks : gbSetting.DocumentsRemark.Invoice;
@@ -166,9 +165,8 @@ namespace Dallanix.Data.Handlers
                 // has none yet.
                 var result = settingCollection.UpdateOne(filter, update, new UpdateOptions { IsUpsert = true });
 
-                // An upsert that inserts reports ModifiedCount 0, and setting the same status
-                // again also gives 0, so false here does not mean the write failed.
-                return (result.IsAcknowledged && result.ModifiedCount > 0);
+                // A match (even with the same status) or an upserted insert is success.
+                return (result.IsAcknowledged && (result.MatchedCount > 0 || result.UpsertedId != null));
             }
             catch (System.Exception ex)
             {

@@ -245,9 +245,13 @@ namespace Dallanix.Data.Handlers
             });
             try
             {
-                // The user is looked up before the upload but only used after it; if the user is
-                // missing, the file is already stored and then the update throws.
+                // The user is looked up before the upload; a user with no document is refused
+                // before any file is stored.
                 var user = FindUser(_userId);
+                if (user == null)
+                {
+                    throw new Exception("User " + _userId + " has no UserLog document");
+                }
                 ObjectId docId;
                 long length;
                 UpdateDefinition<UserLog> update;
@@ -266,7 +270,7 @@ namespace Dallanix.Data.Handlers
                 user.PaymentAttachment.Add(new PaymentAttachment
                 {
                     DocId = docId,
-                    ChunkSize = length,
+                    ChunkSize = options?.ChunkSizeBytes ?? bucket.Options.ChunkSizeBytes,
                     FileName = filename.Remove(0, 8),
                     Length = length,
                     UploadDate = DateTime.Now
@@ -337,8 +341,8 @@ namespace Dallanix.Data.Handlers
                         }
                         return true;
                     }
-                    // Reached only when the user has no conversion list; returns false even though
-                    // premium was recorded.
+                    // Reached only when the user has no conversion list; premium is recorded in a
+                    // new list.
                     user.MongoReferralConversion = new List<MongoReferralConversion>();
                     user.MongoReferralConversion.Add(new MongoReferralConversion { ReferTo = string.Empty, isPremium = true });
                     update = Builders<UserLog>.Update.Set(m => m.MongoReferralConversion, user.MongoReferralConversion);
@@ -349,7 +353,7 @@ namespace Dallanix.Data.Handlers
                 {
                     throw new Exception(ex.Message);
                 }
-                return false;
+                return true;
             }
             catch (Exception ex)
             {
@@ -367,12 +371,12 @@ namespace Dallanix.Data.Handlers
                     UpdateDefinition<UserLog> update = null;
                     if (user.MongoReferralConversion != null)
                     {
-                        // The first non-premium entry is used. If there is none, reading
-                        // AddSubscriptionBy throws, and the inner catch turns that into false.
+                        // The first non-premium entry is used. If there is none, a new entry is
+                        // added to the list.
                         var conversion = user.MongoReferralConversion.Where(t => !t.isPremium).FirstOrDefault();
-                        if (conversion.AddSubscriptionBy != null)
+                        if (conversion == null || conversion.AddSubscriptionBy != null)
                         {
-                            if (conversion.AddSubscriptionBy == string.Empty)
+                            if (conversion != null && conversion.AddSubscriptionBy == string.Empty)
                             {
                                 conversion.AddSubscriptionBy = CurrentUserId.ToString();
                             }
@@ -387,10 +391,9 @@ namespace Dallanix.Data.Handlers
                         }
                         else
                         {
-                            // An entry whose AddSubscriptionBy is null makes this replace the
-                            // whole conversion list, which loses all earlier entries.
-                            user.MongoReferralConversion = new List<MongoReferralConversion>();
-                            user.MongoReferralConversion.Add(new MongoReferralConversion { AddSubscriptionBy = CurrentUserId.ToString() });
+                            // An entry whose AddSubscriptionBy is null takes the id as its first
+                            // one; the other entries are kept.
+                            conversion.AddSubscriptionBy = CurrentUserId.ToString();
                         }
                     }
                     else

@@ -39,8 +39,9 @@ namespace Dallanix.Data.Handlers
                 this.Dispose();
                 return true;
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                Logger.Write(ex.ToString());
                 return false;
             }
         }
@@ -51,11 +52,11 @@ namespace Dallanix.Data.Handlers
             {
                 var settingCollection = _context.Database.GetCollection<UserSetting>(MongoDBCollection.UserSettingsCollection.ToString());
                 var filter = Builders<UserSetting>.Filter.Eq(eq => eq.CompanyId, userSetting.CompanyId) & Builders<UserSetting>.Filter.Eq(eq => eq.UserId, userSetting.UserId);
-                // Upsert inserts when no document matches, and then MatchedCount is 0, so a first
-                // save returns false even though it succeeded.
+                // Upsert inserts when no document matches: MatchedCount is then 0 and the
+                // upserted id is set, and either one is success.
                 var replaceResult = settingCollection.ReplaceOne(filter, userSetting, new UpdateOptions() { IsUpsert = true });
                 this.Dispose();
-                if (replaceResult.MatchedCount == 1)
+                if (replaceResult.MatchedCount == 1 || replaceResult.UpsertedId != null)
                 {
                     return true;
                 }
@@ -88,9 +89,8 @@ namespace Dallanix.Data.Handlers
                 userSetting.CompanyId = companyId;
                 userSetting.UserId = userId;
 
-                // The save result is ignored, so the returned object may not have been stored.
-                this.SaveSettings(userSetting);
-                return userSetting;
+                // Null when the save failed, so an unsaved object never looks stored.
+                return this.SaveSettings(userSetting) ? userSetting : null;
             }
             catch (System.Exception ex)
             {

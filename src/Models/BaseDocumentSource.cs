@@ -59,7 +59,7 @@ namespace Dallanix.Data.Models
         /// </summary>
         public CreditTypes CreditType { get; set; } = CreditTypes.DueDate;
         [DataType(DataType.Date)]
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}", ApplyFormatInEditMode = true)]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}", ApplyFormatInEditMode = true)]
         public DateTime DueDate { get; set; }
         public List<ProductItem> ProductItems { get; set; }
         public ProductDiscountTypes DocumentDiscountTypes { get; set; }
@@ -159,6 +159,10 @@ namespace Dallanix.Data.Models
     /// </summary>
     public class BaseDocumentSource : IMongoDocument, ISimpleMongoDocument
     {
+        /// <summary>
+        /// Written to JSON as its hex string, and read back from it.
+        /// </summary>
+        [JsonConverter(typeof(ObjectIdConverter))]
         public ObjectId Id { get; set; }
         /// <summary>
         /// Links the document-store record to its SQL row through SqlId, alongside the Mongo
@@ -174,15 +178,15 @@ namespace Dallanix.Data.Models
         public DateTime CreatedOn { get; set; }
         public DateTime ModifiedOn { get; set; }
         [DataType(DataType.Date)]
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}", ApplyFormatInEditMode = true)]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}", ApplyFormatInEditMode = true)]
         public DateTime PublishedOn { get; set; }
         [JsonIgnore]
         [DataType(DataType.Date)]
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}", ApplyFormatInEditMode = true)]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}", ApplyFormatInEditMode = true)]
         public DateTime DocumentDate { get; set; }
         public long CreatedBy { get; set; }
         [DataType(DataType.Date)]
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}", ApplyFormatInEditMode = true)]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}", ApplyFormatInEditMode = true)]
         public DateTime? ReferenceDate { get; set; }
         public long CompanyId { get; set; }
         public string CompanyTaxId { get; set; }

@@ -129,20 +129,22 @@ namespace Dallanix.Data.Models
 
         /// <summary>
         /// Maps to the "Source" column; the whole record is stored there as JSON text, so any
-        /// property without JsonIgnore becomes part of the stored column.
+        /// property without JsonIgnore becomes part of the stored column. JsonIgnore keeps this
+        /// property itself out of that JSON.
         /// </summary>
         [Column("Source")]
+        [JsonIgnore]
         public string Serialized
         {
             // Each read serializes the current state again, so the column always matches the
-            // properties at save time.
+            // properties at save time; a load fills the properties from the stored JSON.
             get
             {
                 return JsonConvert.SerializeObject(this);
             }
             private set
             {
-                JsonConvert.DeserializeObject<DocumentSource>(value);
+                JsonConvert.PopulateObject(value, this);
             }
         }
     }

@@ -72,8 +72,8 @@ namespace Dallanix.Data.Models
 
 
         /// <summary>
-        /// Stored as a plain int column; the IPayableDocument view of the payment method is a
-        /// separate property.
+        /// Stored as a plain int column; the IPayableDocument view of the payment method reads and
+        /// writes it.
         /// </summary>
         public Nullable<int> MethodPayment { get; set; }
         public Nullable<decimal> Charge { get; set; }
@@ -165,28 +165,25 @@ namespace Dallanix.Data.Models
 
         /// <summary>
         /// The interface needs a long ContactId, but the mapped ContactId is long?, so this
-        /// explicit NotMapped property is a separate value. Writing through IDocument does not
-        /// change the mapped column, and reading through IDocument does not see it: after ContactId
-        /// = 5 is set on the class, IDocument.ContactId still reads 0.
+        /// explicit NotMapped property reads the mapped column, null as 0, and writes it.
         /// </summary>
         [NotMapped]
-        long IDocument.ContactId { get; set; }
+        long IDocument.ContactId { get { return ContactId ?? 0; } set { ContactId = value; } }
         /// <summary>
-        /// InlineVatValue and InlineDiscountValue are split the same way. The mapped columns are
-        /// decimal?, and the IDocument versions are non-null decimals held apart from them.
+        /// InlineVatValue and InlineDiscountValue are bridged the same way. The mapped columns are
+        /// decimal?, and the IDocument versions are non-null decimals over them.
         /// </summary>
         [NotMapped]
-        decimal IDocument.InlineVatValue { get; set; }
+        decimal IDocument.InlineVatValue { get { return InlineVatValue ?? 0; } set { InlineVatValue = value; } }
         [NotMapped]
-        decimal IDocument.InlineDiscountValue { get; set; }
+        decimal IDocument.InlineDiscountValue { get { return InlineDiscountValue ?? 0; } set { InlineDiscountValue = value; } }
 
 
         /// <summary>
-        /// IPayableDocument sees its own PaymentMethod? value, held apart from the mapped int?
-        /// MethodPayment. The shown code never copies between the two.
+        /// IPayableDocument reads and writes the mapped int? MethodPayment as a PaymentMethod?.
         /// </summary>
         [NotMapped]
-        Nullable<PaymentMethod> IPayableDocument.MethodPayment { get; set; }
+        Nullable<PaymentMethod> IPayableDocument.MethodPayment { get { return (PaymentMethod?)MethodPayment; } set { MethodPayment = (int?)value; } }
 
         [NotMapped]
         public decimal ExemptAmount { get; set; }

@@ -88,7 +88,7 @@ namespace Dallanix.Data.Models
             get
             {
                 if (DueDate.HasValue)
-                    return DueDate.Value.Date > DateTime.Now.Date;
+                    return DueDate.Value.Date < DateTime.Now.Date;
                 return false;
             }
         }

@@ -48,9 +48,8 @@ namespace Dallanix.Data.Models
         public Boolean TaxRefundable { get; set; }
         public Nullable<Int64> GalleryId { get; set; }
         /// <summary>
-        /// This mapped nullable ContactId is separate from the explicit IDocument.ContactId below.
-        /// Code that reads the contact through IDocument gets that other property's backing field,
-        /// never this column.
+        /// This mapped nullable ContactId is what the explicit IDocument.ContactId below reads
+        /// and writes; a null contact reads as 0 there.
         /// </summary>
         public Nullable<long> ContactId { get; set; }
         public String BankAccountNumber { get; set; }
@@ -69,8 +68,8 @@ namespace Dallanix.Data.Models
         public long? ResetTransactionId { get; set; }
         public Boolean Archived { get; set; }
         /// <summary>
-        /// This is stored as a raw int. IPayableDocument.MethodPayment further down is a separate
-        /// PaymentMethod? field, so the two are not kept in sync.
+        /// This is stored as a raw int. IPayableDocument.MethodPayment further down reads and
+        /// writes it as a PaymentMethod?.
         /// </summary>
         public Nullable<int> MethodPayment { get; set; }
         public Nullable<decimal> Charge { get; set; }
@@ -87,8 +86,7 @@ namespace Dallanix.Data.Models
         public String Reference { get; set; }
         /// <summary>
         /// The public nullable InlineVatValue and InlineDiscountValue are the mapped columns. The
-        /// explicit IDocument versions below have their own storage and start at 0 regardless of
-        /// what the view returned.
+        /// explicit IDocument versions below read them, null as 0, and write them.
         /// </summary>
         public Nullable<decimal> InlineVatValue { get; set; }
         public Nullable<decimal> InlineDiscountValue { get; set; }
@@ -159,21 +157,21 @@ namespace Dallanix.Data.Models
         [NotMapped]
         public decimal? Tax { get; set; }
         /// <summary>
-        /// This is an explicit implementation, only reachable through an IDocument reference. It is
-        /// not the ContactId column, so a null contact there and 0 here are independent.
+        /// This is an explicit implementation, only reachable through an IDocument reference. It
+        /// reads and writes the ContactId column; a null contact reads as 0.
         /// </summary>
         [NotMapped]
-        long IDocument.ContactId { get; set; }
+        long IDocument.ContactId { get { return ContactId ?? 0; } set { ContactId = value; } }
         [NotMapped]
-        decimal IDocument.InlineVatValue { get; set; }
+        decimal IDocument.InlineVatValue { get { return InlineVatValue ?? 0; } set { InlineVatValue = value; } }
         [NotMapped]
-        decimal IDocument.InlineDiscountValue { get; set; }
+        decimal IDocument.InlineDiscountValue { get { return InlineDiscountValue ?? 0; } set { InlineDiscountValue = value; } }
         /// <summary>
-        /// This is only visible through IPayableDocument. Setting it does not change the mapped int
+        /// This is only visible through IPayableDocument. It reads and writes the mapped int
         /// MethodPayment above.
         /// </summary>
         [NotMapped]
-        PaymentMethod? IPayableDocument.MethodPayment { get; set; }
+        PaymentMethod? IPayableDocument.MethodPayment { get { return (PaymentMethod?)MethodPayment; } set { MethodPayment = (int?)value; } }
         /// <summary>
         /// The computed amounts from here to SubTotal are not columns. They hold 0 until
         /// calculation code assigns them.

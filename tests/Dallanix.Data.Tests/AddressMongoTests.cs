@@ -26,6 +26,8 @@ namespace Dallanix.Data.Tests
             Assert.Equal(new[] { "Dusit", "Phra Nakhon" }, handler.FindAmphurByProvinceCode(10).Select(a => a.AmphurName));
             Assert.Equal(new[] { "Bowon Niwet", "Wang Burapha" }, handler.FindDistrictByAmphurCode(1001).Select(d => d.DistrictName));
             Assert.Equal((2, 3, 3), (handler.FindProvince().Count, handler.FindAmphur().Count, handler.FindDistrict().Count));
+            Assert.Empty(handler.FindAmphurByProvinceCode(99));
+            Assert.Empty(handler.FindDistrictByAmphurCode(9999));
         }
     }
 }

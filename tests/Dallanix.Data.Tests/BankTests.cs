@@ -125,6 +125,10 @@ namespace Dallanix.Data.Tests
             // The same day at another time of day is the same transaction.
             transactions[1].Date = new DateTime(2024, 3, 2, 9, 0, 0);
             Assert.Equal(3, transactions.Distinct(new MongoStatementTransactionEqualityComparer()).Count());
+            // Transactions with no mnemonic code dedup as well.
+            var noCode = new[] { tx(new TimeSpan(8, 0, 0), 5m), tx(new TimeSpan(8, 0, 0), 5m) };
+            noCode[0].MnemonicCode = noCode[1].MnemonicCode = null;
+            Assert.Single(noCode.Distinct(new MongoStatementTransactionEqualityComparer()));
 
             var json = transactions.ToTokenInputJson();
             Assert.Equal(4, json.Count);

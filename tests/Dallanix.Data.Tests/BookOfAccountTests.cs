@@ -100,6 +100,7 @@ namespace Dallanix.Data.Tests
             var draft = Entry(2, 5, 40m, status: BookOfAccountStatus.Saved);
             handler.SaveBookOfAccount(draft);
             Assert.Equal(1, handler.FindBookOfAccountByChartOfAccount((int)Cash.Id, 1).Total);
+            Assert.Equal(1, handler.FindBookOfAccountByChartOfAccount((int)Cash.Id, 1, null).Total);
 
             var journal = new JournalEntry { Id = 2, DocumentSerial = "JV-0002" };
             Assert.True(handler.UpdateBookOfAccountStatus(journal, draft, BookOfAccountStatus.Approved, new DateTime(2024, 1, 5, 0, 0, 0, DateTimeKind.Utc)));

@@ -76,6 +76,13 @@ namespace Dallanix.Data.Tests
                 invoice.Contact = null; invoice.Company = null; invoice.CreatedByUser = null;
                 invoice.Status = InvoiceStatus.Paid; invoice.Collected = invoice.Value; invoice.Outstanding = 0;
                 Assert.Equal(1, new DataHandler<Invoice>(db).Save(CreateUpdateMode.Update, invoice));
+                // A listed navigation that is null on the item is left out.
+                Assert.Equal(1, new DataHandler<Invoice>(db).Save(CreateUpdateMode.Update, new[] { invoice }, i => i.Contact));
+                using (var caller = db.Database.BeginTransaction())
+                {
+                    Assert.Equal(1, new DataHandler<Invoice>(db).Save(CreateUpdateMode.Update, caller.UnderlyingTransaction, new[] { invoice }, i => i.Contact));
+                    caller.Commit();
+                }
                 company.NameLocal = "บริษัท ใหม่ จำกัด"; company.CompanyPreferences.QuotationPrefix = "QO";
                 Assert.Equal(2, new DataHandler<Company>(db).Save(CreateUpdateMode.Update, new[] { company }, c => c.CompanyPreferences));
             }

@@ -34,6 +34,21 @@ namespace Dallanix.Data.Tests
         }
 
         [Fact]
+        public void ViewRowsAnswerThroughTheirInterfaces()
+        {
+            // The purchase report row's mapped columns, read through IDocument and IPayableDocument.
+            IPayableDocument row = new PurchaseTaxReportView { ContactId = 5, InlineVatValue = 7m, InlineDiscountValue = 2m, MethodPayment = 1 };
+            Assert.Equal((5L, 7m, 2m, (PaymentMethod?)1), (row.ContactId, row.InlineVatValue, row.InlineDiscountValue, row.MethodPayment));
+            IPayableDocument expense = new ExpenseReportView { ContactId = 6, InlineVatValue = 1m };
+            Assert.Equal((6L, 1m, 0m), (expense.ContactId, expense.InlineVatValue, expense.InlineDiscountValue));
+
+            // Overdue: the due date has passed.
+            Assert.Equal((true, false, false), (new OutstandingInvoicesView { DueDate = DateTime.Now.AddDays(-1) }.OverDue,
+                new OutstandingInvoicesView { DueDate = DateTime.Now.AddDays(1) }.OverDue, new OutstandingInvoicesView().OverDue));
+            Assert.Equal((true, false), (new OutstandingPaymentsView { DueDate = DateTime.Now.AddDays(-1) }.OverDue, new OutstandingPaymentsView { DueDate = DateTime.Now }.OverDue));
+        }
+
+        [Fact]
         public void EveryDocumentEntityRoundTrips()
         {
             var entities = new[] { typeof(PurchaseOrder), typeof(Purchase), typeof(Quotation), typeof(BillingNote), typeof(Invoice), typeof(Receipt),
@@ -108,6 +123,8 @@ namespace Dallanix.Data.Tests
             Assert.Equal(("A", "B", "C" + nl + "D"), (doc.ContactAddress, doc.ContactAddressLine2, doc.ContactAddressLine3));
             doc = new MongoDocument { ContactAddress = "", ContactAddressLine2 = "old", ContactAddressLine3 = "old" }.SplitAddress();
             Assert.Equal(("", ""), (doc.ContactAddressLine2, doc.ContactAddressLine3));
+            doc = new MongoDocument { ContactAddress = "\n\n", ContactAddressLine2 = "old" }.SplitAddress();
+            Assert.Equal("", doc.ContactAddressLine2);
 
             var company = new Company { AddressLocal = " X" + nl + "Y ", AddressForeign = "P" + nl + "Q" + nl + "R" }.SplitAddress(AddressLanguange.local);
             Assert.Equal(("X", "Y", ""), (company.AddressLocal, company.AddressLocalLine2, company.AddressLocalLine3));

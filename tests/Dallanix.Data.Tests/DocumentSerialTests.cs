@@ -71,6 +71,9 @@ namespace Dallanix.Data.Tests
                 Assert.Equal("IV020004", company.GetDocumentSerialTicket(db, DocumentTypes.INVOICE, february, out number));
                 company.SetDocumentSerialTicket(db, DocumentTypes.INVOICE, january, 30);
                 Assert.Equal("IV020031", company.InitDocumentSerialTicket(db, DocumentTypes.INVOICE, ref date, "Invoice"));
+                // The cache counts per year, as the procedure does: the next year starts again.
+                var nextYear = new DateTime(2026, 1, 5);
+                Assert.Equal("IV010001", company.InitDocumentSerialTicket(db, DocumentTypes.INVOICE, ref nextYear, "Invoice"));
 
                 // Withholding tax runs per year and month, whatever the company's type.
                 foreach (var type in new[] { RunningNumberType.Default, RunningNumberType.ByMonth })
@@ -160,6 +163,12 @@ namespace Dallanix.Data.Tests
                 Assert.Equal("WT2024030002", monthly.InitDocumentSerialTicket(db, DocumentTypes.WITHHOLDING_TAX, ref date, "WithholdingTax"));
                 DocumentSerialExtensions.SetDocumentSerialToRedis(monthly, DocumentTypes.WITHHOLDING_TAX, March, RunningNumberType.ByMonth, 20);
                 Assert.Equal("WT2024030021", monthly.InitDocumentSerialTicket(db, DocumentTypes.WITHHOLDING_TAX, ref date, "WithholdingTax"));
+
+                // A number set for a Default company's withholding tax replaces the cached one the proposal reads.
+                DocumentSerialExtensions.SetDocumentSerialToRedis(company, DocumentTypes.WITHHOLDING_TAX, March, RunningNumberType.ByMonth, 20);
+                company.SetDocumentSerialTicket(db, DocumentTypes.WITHHOLDING_TAX, March, 30);
+                date = March;
+                Assert.Equal("WT2024030031", company.InitDocumentSerialTicket(db, DocumentTypes.WITHHOLDING_TAX, ref date, "WithholdingTax"));
             }
         }
     }

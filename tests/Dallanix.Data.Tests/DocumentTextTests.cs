@@ -50,6 +50,8 @@ namespace Dallanix.Data.Tests
             var ex = new FlowDataException(BankExceptionCode.AccountAlreadyExists);
             Assert.Equal("AccountAlreadyExists: " + LblError.AccountAlreadyExists, ex.Message);
             Assert.Equal(5001, ex.Code);
+            Assert.StartsWith("NotLoggedIn: ", new FlowDataException(BankExceptionCode.NotLoggedIn).Message);
+            Assert.StartsWith("TodayActivityUpdateFailure: ", new FlowDataException(BankExceptionCode.TodayActivityUpdateFailure).Message);
         }
 
         [Theory]
@@ -73,10 +75,12 @@ namespace Dallanix.Data.Tests
             var company = NewCompany(invoiceEn: "Invoice/Tax invoice/Receipt");
             Ui("en-US");
             Assert.Equal("Create Invoice/Tax invoice/Receipt", DataExtensions.ToActionText(company, DocumentTypes.Invoice));
+            Assert.Equal("Edit Invoice/Tax invoice/Receipt", "Edit".ToActionText(company, DocumentTypes.Invoice));
             Assert.Equal("Purchase Report", company.GetReportText(DocumentTypes.Purchase));
             Assert.Equal("Invoice/Tax invoice/Receipt", company.GetNavigationMenuText(DocumentTypes.Invoice));
             Assert.Equal("<span title='Invoice/Tax invoice/Receipt'>Invoice/Tax invoice...</span>", company.GetLabelTextAsHTML(DocumentTypes.Invoice));
             Assert.Equal("Quotation", company.GetLabelTextAsHTML(DocumentTypes.Quotation));
+            Assert.Equal("<span title='A&lt;b&gt;/B&#39;s/C'>A&lt;b&gt;/B&#39;s...</span>", NewCompany(invoiceEn: "A<b>/B's/C").GetLabelTextAsHTML(DocumentTypes.Invoice));
             Assert.Equal("Invoice/Tax invoice/Receipt (Partial)", company.GetHeaderText(DocumentTypes.InvoicePartial));
             Assert.Equal("<i class='fl-billingnote'></i> Update Billing note", company.GetViewPortHeader(DocumentTypes.BillingNote, CreateUpdateMode.Update));
             Assert.Equal("<i class='fl-purchaseorder'></i> Add Purchase", company.GetViewPortHeader(DocumentTypes.Purchase, CreateUpdateMode.AddAfterDelete));
@@ -116,6 +120,7 @@ namespace Dallanix.Data.Tests
             Assert.Equal("", "NoSuchStatus".TranslateStatus(DocumentTypes.Invoice));
 
             var months = DataExtensions.FullMonthsList.ToList();
+            Assert.Equal(12, months.Count);
             Assert.Equal(("1", "มกราคม"), (months[0].Value, months[0].Text));
             Assert.Equal(("12", "ธันวาคม"), (months[11].Value, months[11].Text));
         }

@@ -27,9 +27,9 @@ namespace Dallanix.Data.Tests
 
         static readonly Invoice[] Invoices =
         {
-            new Invoice { Id = 1, Status = InvoiceStatus.Paid, IsDelete = false, VatRate = 7, ContactId = 10, DocumentSerialNoPrefix = 5, Remarks = "Rent march", Contact = new Contact { NameLocal = "Alpha Co" } },
+            new Invoice { Id = 1, Status = InvoiceStatus.Paid, IsDelete = false, VatRate = 7, ContactId = 10, DocumentSerialNoPrefix = 5, Remarks = "Rent march", Contact = new Contact { NameLocal = "Alpha Co" }, Value = 1250m },
             new Invoice { Id = 2, Status = InvoiceStatus.Awaiting, IsDelete = true, VatRate = 0, ContactId = 10, Remarks = "service FEE", Contact = null },
-            new Invoice { Id = 3, Status = InvoiceStatus.Paid, IsDelete = false, VatRate = 7, ContactId = 20, Remarks = null, Contact = new Contact { NameLocal = "beta" } },
+            new Invoice { Id = 3, Status = InvoiceStatus.Paid, IsDelete = false, VatRate = 7, ContactId = 20, Remarks = null, Contact = new Contact { NameLocal = "beta" }, Charge = 12.5m },
         };
 
         [Fact]
@@ -56,6 +56,8 @@ namespace Dallanix.Data.Tests
         [InlineData("VatRate", "7", "1,3")]                // int exact
         [InlineData("ContactId", "20", "3")]               // long exact
         [InlineData("DocumentSerialNoPrefix", null, "2,3")] // long? null
+        [InlineData("Value", "125", "1")]                   // other value type: its text
+        [InlineData("Charge", "2.5", "3")]                  // nullable: null rows skipped
         [InlineData("Contact.NameLocal", "co", "1")]       // dotted: null parent skipped
         [InlineData("bracketstart,bracketend", null, "1,2,3")] // an empty group filters nothing
         public void EachColumnKindMatches(string columns, string value, string expected)
@@ -89,14 +91,15 @@ namespace Dallanix.Data.Tests
             Assert.Equal(new long[] { 3 }, Run(Journals, new List<FilterOptions> { F("DocumentType", "quotation") }, j => j.Id));
         }
 
-        // Row n has date Dates[n-1]: fixed dates, then this month, the same month last year, another month this year.
+        // Row n has date Dates[n-1]: fixed dates, then today, the same month last year, another quarter this year, another day this month.
         static readonly DateTime Now = DateTime.Now;
         static readonly DateTime[] Dates =
         {
             new DateTime(2023, 3, 10), new DateTime(2023, 3, 31, 15, 0, 0), new DateTime(2023, 4, 1), new DateTime(2022, 3, 10),
-            new DateTime(Now.Year, Now.Month, 1, 9, 0, 0), new DateTime(Now.Year - 1, Now.Month, 1), new DateTime(Now.Year, Now.Month == 1 ? 2 : 1, 15),
+            new DateTime(Now.Year, Now.Month, Now.Day, 9, 0, 0), new DateTime(Now.Year - 1, Now.Month, 1), new DateTime(Now.Year, Now.Month <= 6 ? 12 : 1, 15),
+            new DateTime(Now.Year, Now.Month, Now.Day == 1 ? 2 : 1),
         };
-        static readonly DateTime?[] Paid = { new DateTime(2023, 3, 31, 8, 0, 0), null, new DateTime(2023, 3, 15), new DateTime(2022, 3, 11), null, null, null };
+        static readonly DateTime?[] Paid = { new DateTime(2023, 3, 31, 8, 0, 0), null, new DateTime(2023, 3, 15), new DateTime(2022, 3, 11), null, null, null, null };
 
         static string Ids<T>(IQueryable<T> q, Func<T, long> id)
         {
@@ -107,26 +110,26 @@ namespace Dallanix.Data.Tests
         [InlineData("doc", DataRange.TODAY, DateType.Default, "5")]
         [InlineData("doc", DataRange.MONTH, DateType.Default, "1,2")]
         [InlineData("doc", DataRange.YEAR, DateType.Default, "1,2,3")]
-        [InlineData("doc", DataRange.CURRENT_YEAR, DateType.Default, "5,7")]
+        [InlineData("doc", DataRange.CURRENT_YEAR, DateType.Default, "5,7,8")]
         [InlineData("doc", DataRange.FROM_UNTIL_DATE, DateType.Default, "1")]
         [InlineData("doc", DataRange.OVERDUE, DateType.Default, "1,4")]
-        [InlineData("doc", DataRange.CurrentMonth, DateType.Default, "1,2,3,4,5,6,7")]
+        [InlineData("doc", DataRange.CurrentMonth, DateType.Default, "1,2,3,4,5,6,7,8")]
         [InlineData("doc", DataRange.MONTH, DateType.PublishedOn, "1,3")]       // payment-date predicate
         [InlineData("doc", DataRange.FROM_UNTIL_DATE, DateType.PublishedOn, "3")]
         [InlineData("doc", DataRange.OVERDUE, DateType.PublishedOn, "1")]       // issued by the end date, paid after it began
-        [InlineData("doc", DataRange.MONTH, DateType.DueDate, "1,2,3,4,5,6,7")] // no predicate for this date type
-        [InlineData("journal", DataRange.CurrentMonth, DateType.Default, "5")]
+        [InlineData("doc", DataRange.MONTH, DateType.DueDate, "1,2,3,4,5,6,7,8")] // no predicate for this date type
+        [InlineData("journal", DataRange.CurrentMonth, DateType.Default, "5,8")]
         [InlineData("journal", DataRange.ByMonth, DateType.Default, "1,2")]
-        [InlineData("journal", DataRange.Quarterly, DateType.Default, "5,7")]
+        [InlineData("journal", DataRange.Quarterly, DateType.Default, "5,8")]
         [InlineData("journal", DataRange.Year, DateType.Default, "1,2,3")]
         [InlineData("journal", DataRange.DateRange, DateType.Default, "1,2")]   // end date takes the whole day
-        [InlineData("journal", DataRange.TODAY, DateType.Default, "1,2,3,4,5,6,7")]
-        [InlineData("payroll", DataRange.THIS_MONTH, DateType.Default, "5")]
+        [InlineData("journal", DataRange.TODAY, DateType.Default, "1,2,3,4,5,6,7,8")]
+        [InlineData("payroll", DataRange.THIS_MONTH, DateType.Default, "5,8")]
         [InlineData("payroll", DataRange.MONTH, DateType.Default, "1,2")]
-        [InlineData("payroll", DataRange.THIS_YEAR, DateType.Default, "5,7")]
+        [InlineData("payroll", DataRange.THIS_YEAR, DateType.Default, "5,7,8")]
         [InlineData("payroll", DataRange.YEAR, DateType.Default, "1,2,3")]
         [InlineData("payroll", DataRange.RANGE, DateType.Default, "1")]
-        [InlineData("payroll", DataRange.CurrentMonth, DateType.Default, "1,2,3,4,5,6,7")]
+        [InlineData("payroll", DataRange.CurrentMonth, DateType.Default, "1,2,3,4,5,6,7,8")]
         public void DateRangeNamesSelectTheirDates(string builder, DataRange range, DateType dateType, string expected)
         {
             DateTime? start = new DateTime(2023, 3, 10), end = new DateTime(2023, 3, 31);
@@ -141,12 +144,12 @@ namespace Dallanix.Data.Tests
             Assert.Equal(expected, actual);
         }
 
-        // The builders' queries run through EF on the stand-in: 7 invoices, journal entries and payrolls dated Dates[n - 1].
+        // The builders' queries run through EF on the stand-in: 8 invoices, journal entries and payrolls dated Dates[n - 1].
         static readonly Lazy<InvoicingEntities> RangeRows = new Lazy<InvoicingEntities>(() =>
         {
             var db = TestServices.NewDatabase();
             var company = ListSeed.Company(db);
-            for (int n = 1; n <= 7; n++)
+            for (int n = 1; n <= 8; n++)
             {
                 db.Invoice.Add(ListSeed.Invoice(n, company, Dates[n - 1], null, Paid[n - 1]));
                 db.JournalEntry.Add(new JournalEntry { Id = n, CompanyId = company.Id, CreatedBy = 1, ModifiedBy = 1, DocumentDate = Dates[n - 1] });

@@ -104,6 +104,12 @@ namespace Dallanix.Data.Tests
                 Assert.Equal(new[] { (11L, "INV001-A") }, db.DocumentReference.Where(r => r.DocumentId == 100).Select(r => new { r.ReferenceId, r.DocumentSerial }).ToList().Select(r => (r.ReferenceId, r.DocumentSerial)));
                 Assert.Equal(1, db.DocumentReference.Count(r => r.DocumentId == 101));
             }
+            // New references, not yet stamped with the document, replace the stored set too.
+            using (var db = new InvoicingEntities())
+                new List<DocumentReference> { new DocumentReference { ReferenceId = 12, ReferenceDocumentType = DocumentTypes.BillingNote } }
+                    .AddDocumentReferences(100, "INV001-B", DocumentTypes.Invoice, companyId, db);
+            using (var db = new InvoicingEntities())
+                Assert.Equal(new[] { 12L }, db.DocumentReference.Where(r => r.DocumentId == 100).Select(r => r.ReferenceId).ToArray());
         }
     }
 }

@@ -37,6 +37,29 @@ namespace Dallanix.Data.Tests
         }
 
         [Fact]
+        public void DatesDisplayDayMonthYear()
+        {
+            var date = new DateTime(2024, 3, 5, 10, 45, 0);
+            var formats = typeof(InvoicingEntities).Assembly.GetTypes().SelectMany(t => t.GetProperties())
+                .Where(p => p.PropertyType == typeof(DateTime) || p.PropertyType == typeof(DateTime?))
+                .SelectMany(p => p.GetCustomAttributes(typeof(System.ComponentModel.DataAnnotations.DisplayFormatAttribute), false)
+                    .Select(a => (p.DeclaringType.Name + "." + p.Name, string.Format(System.Globalization.CultureInfo.InvariantCulture, ((System.ComponentModel.DataAnnotations.DisplayFormatAttribute)a).DataFormatString, date))))
+                .ToList();
+            Assert.Contains(formats, f => f.Item1 == "BaseMongoDocument.PublishedOn");
+            Assert.All(formats, f => Assert.Equal((f.Item1, "05/03/2024"), f));
+        }
+
+        [Fact]
+        public void DocumentSourceIsStoredAsJsonAndReadBack()
+        {
+            var source = new DocumentSource { Reference = "R-1", CreditDays = 30 };
+            var copy = new DocumentSource();
+            // Entity Framework writes and reads the Source column through Serialized.
+            typeof(DocumentSource).GetProperty("Serialized").SetValue(copy, source.Serialized);
+            Assert.Equal(("R-1", 30), (copy.Reference, copy.CreditDays));
+        }
+
+        [Fact]
         public void AuditLogContextSavesAndReadsAnAuditRow()
         {
             string cs = "Data Source=" + Path.Combine(TestServices.Folder, Guid.NewGuid().ToString("N") + ".db") + ";Foreign Keys=True";

@@ -25,6 +25,8 @@ namespace Dallanix.Data.Tests
             Directory.CreateDirectory(temp + "7/documents");
             File.WriteAllText(temp + "7/documents/new.png", "png");
             File.WriteAllText(temp + "7/documents/left.tmp", "x");
+            Directory.CreateDirectory(s3 + "7/documents");
+            File.WriteAllText(s3 + "7/documents/old.pdf", "pdf");
             var old = new Media { Url = "old.pdf" };
             var gallery = new Gallery { Id = 3, Media = new List<Media> { old } };
             var company = new Company { Id = 7 };
@@ -40,12 +42,19 @@ namespace Dallanix.Data.Tests
             Assert.Equal(("new.png", "Receipt.png", 1, 3L, 7L, false, true),
                 (added.Url, added.Description, added.MediaType, added.GalleryId.Value, added.CompanyId, added.IsDeleted, added.IsDisplay));
             Assert.Equal("png", File.ReadAllText(s3 + "7/documents/new.png"));
+            Assert.False(File.Exists(s3 + "7/documents/old.pdf"));
             Assert.Empty(Directory.GetFiles(temp + "7/documents"));
 
             // The single-file form adds a Url only once.
             gallery.UploadAttachment(new Media { Url = "a.jpg", MediaType = 1 }, "g", 7);
             gallery.UploadAttachment(new Media { Url = "a.jpg", MediaType = 1 }, "g", 7);
             Assert.Equal(new[] { "new.png", "a.jpg" }, gallery.Media.Select(m => m.Url));
+
+            // With no gallery yet, a new one is made: the files are still saved.
+            File.WriteAllText(temp + "7/documents/first.png", "1");
+            ((Gallery)null).UploadAttachment(new List<FileUploadHelper.UploadedFileInfo> { new FileUploadHelper.UploadedFileInfo { FileName = "first.png" } }, "g", company);
+            Assert.Equal("1", File.ReadAllText(s3 + "7/documents/first.png"));
+            ((Gallery)null).UploadAttachment(new Media { Url = "b.jpg" }, "g", 7);
         }
 
         [Theory]

@@ -50,6 +50,13 @@ namespace Dallanix.Data.Tests
             Assert.Null(handler.Find(p => p.Name == "Water"));
             Assert.Equal(2, handler.FindList(p => true).Count);
             handler.Dispose();
+
+            // Update saves a product read through Find.
+            var editor = new ProductDataHandler();
+            ProductList repair = editor.FindActive(p => p.Name == "Repair");
+            repair.UnitPrice = 99m;
+            editor.Save(CreateUpdateMode.Update, repair);
+            Assert.Equal(99m, new ProductDataHandler().Find(p => p.Name == "Repair").UnitPrice);
         }
 
         [Fact]
@@ -95,6 +102,10 @@ namespace Dallanix.Data.Tests
                 ProductList created = ctx.ProductList.AsNoTracking().Single(p => p.Id == createdId);
                 Assert.Equal(new object[] { "Milk", "fresh", 12m, ProductTypes.Product }, new object[] { created.Name, created.Description, created.UnitPrice, created.Type });
                 Assert.Equal("885", lines[2].BarCode);
+                // The created product joins the company's catalogue: the same name again finds it.
+                var again = ProductItem.SaveUpdateItems(CreateUpdateMode.Import, new List<ProductItem> { new ProductItem { Name = "milk", Quantity = 1 } }, ctx, current);
+                Assert.Equal(createdId, again.Single().Id);
+                Assert.Equal(1, ctx.Set<CompanyProduct>().Count(p => p.CompanyId == companyId && p.ProductId == createdId));
 
                 var kept = ProductItem.SaveUpdateItems(CreateUpdateMode.Update, new List<ProductItem> { new ProductItem { Id = teaId, Name = "Tea", BarCode = "sent" } }, ctx, current);
                 Assert.Equal("sent", kept.Single().BarCode);
@@ -109,6 +120,11 @@ namespace Dallanix.Data.Tests
                 ExpenseCategory.SaveUpdateItem(typed, ctx, current);
                 long mealsId = typed.Id;
                 Assert.Equal("Meals", ctx.ExpenseCategory.AsNoTracking().Single(e => e.Id == mealsId).Name);
+                // The new category joins the company: the same name again finds it.
+                var meals = new ExpenseCategory { Id = -1, Name = "meals" };
+                ExpenseCategory.SaveUpdateItem(meals, ctx, current);
+                Assert.Equal(mealsId, meals.Id);
+                Assert.Equal(1, ctx.ExpenseCategory.Count(e => e.Name == "Meals"));
             }
         }
 

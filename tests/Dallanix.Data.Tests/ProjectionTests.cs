@@ -59,6 +59,7 @@ namespace Dallanix.Data.Tests
             var users = J(new List<User> { new User { Id = 1, Email = "a@b.c" }, new User { Id = 2, Firstname = "Ann", Lastname = "Lee" } }.ToTokenInputJson());
             Assert.Equal(new[] { "a@b.c", "Ann Lee" }, users.Select(u => (string)u["name"]));
             Assert.Equal("Ann", (string)J(new User { Firstname = "Ann", Lastname = "" }.ToTokenInputJson())["name"]);
+            Assert.Equal("Ann", (string)J(new User { Firstname = "Ann" }.ToTokenInputJson())["name"]);
             // The single-user string is escaped for a JavaScript string literal.
             Assert.StartsWith("{\\\"id\\\":5,\\\"name\\\":\\\"Ann Lee\\\"", new User { Id = 5, Firstname = "Ann", Lastname = "Lee" }.ToTokenInputJsonString());
 

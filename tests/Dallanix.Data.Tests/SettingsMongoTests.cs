@@ -54,9 +54,17 @@ namespace Dallanix.Data.Tests
             var expired = handler.SetFreeTrialExpired(handler.FindSettings(7));
             Assert.Equal((false, null), (expired.UseInlineVat, expired.InclusiveVatDocument));
 
+            // Existing settings keep their per-document remarks; only the missing ones take the new remark.
+            var edited = handler.FindSettings(7);
+            edited.DocumentsRemark.Invoice = "Pay in 30 days";
+            edited.DocumentsRemark.Receipt = null;
+            var kept = new SettingMongoDataHandler(new MongoDBContext(TestServices.MongoUrl, db)).SetDefaultSettings(7, "Thanks", edited);
+            Assert.Equal(("Pay in 30 days", "Thanks", "Thank you"), (kept.DocumentsRemark.Invoice, kept.DocumentsRemark.Receipt, kept.DocumentsRemark.Quotation));
+
             var done = (SetUpWizardStatusEnum)2;
             Assert.True(handler.UpdateSetUpWizardStatus(7, done));
-            handler.UpdateSetUpWizardStatus(9, done);
+            Assert.True(handler.UpdateSetUpWizardStatus(7, done));
+            Assert.True(handler.UpdateSetUpWizardStatus(9, done));
             Assert.Equal(done, handler.FindSettings(9).SetUpWizardStatus);
             Assert.Equal(done, handler.FindSettings(7).SetUpWizardStatus);
         }
@@ -71,7 +79,8 @@ namespace Dallanix.Data.Tests
             Assert.True(Handler().SaveSettings(new UserSetting { CompanyId = 7, UserId = 1 }));
             var defaults = Handler().SetDefaultSettings(7, 2);
             Assert.True(Handler().ReplaceSettings(new UserSetting { Id = defaults.Id, CompanyId = 7, UserId = 2 }));
-            Assert.False(Handler().ReplaceSettings(new UserSetting { CompanyId = 7, UserId = 3 }));
+            // A first replace inserts the settings.
+            Assert.True(Handler().ReplaceSettings(new UserSetting { CompanyId = 7, UserId = 3 }));
             Assert.Equal(defaults.Id, Handler().FindSettings(7, 2).Id);
             Assert.Null(Handler().FindSettings(7, 4));
             // the handlers disposed their own contexts; the caller's context on the same server still works
@@ -96,8 +105,11 @@ namespace Dallanix.Data.Tests
         public void CompanySignUpLog()
         {
             var handler = new CompanyLogMongoDataHandler(TestServices.NewMongo());
-            handler.UpdateSignUpType(7, 2);
+            // The first write inserts the log; writing the stored value again also succeeds.
+            Assert.True(handler.UpdateSignUpType(7, 2));
+            Assert.True(handler.UpdateSignUpType(7, 2));
             Assert.True(handler.UpdateLetCreateDocument(7, 1));
+            Assert.True(handler.UpdateLetCreateDocument(10, 1));
             Assert.Equal((2, 1), (handler.FindCompanyLog(7).SignUpType, handler.FindCompanyLog(7).LetCreateDocument));
 
             Assert.True(handler.SaveCompanyLog(new CompanyLog { CompanyId = 8, SignUpType = 1 }));

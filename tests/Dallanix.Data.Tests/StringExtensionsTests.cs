@@ -12,6 +12,10 @@ namespace Dallanix.Data.Tests
         public void StringHelpers()
         {
             Assert.Equal(new DateTime(2024, 1, 31, 23, 59, 59), "20240131:235959".ToAISDateTime());
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+            try { Assert.Equal(new DateTime(2024, 1, 31, 23, 59, 59), "20240131:235959".ToAISDateTime()); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
             Assert.Equal("DueDate", "due_date".ToPascalize());
             Assert.Equal(1.23m, 1.239m.DecimalPlaceNoRounding());
             Assert.Equal(-1.23m, (-1.239m).DecimalPlaceNoRounding());
@@ -30,6 +34,7 @@ namespace Dallanix.Data.Tests
         [Theory]
         [InlineData("ABC Co.,Ltd", Entity.Juristic)]
         [InlineData("Somchai Jaidee", Entity.Layperson)]
+        [InlineData("Tropical Property Shop", Entity.Layperson)]
         public void VendorEntityFromLegalFormMarkers(string name, Entity entity)
         {
             Assert.Equal(entity, TaxDocument.GetVendorEntity(name));

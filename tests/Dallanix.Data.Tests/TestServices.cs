@@ -22,7 +22,7 @@ namespace Dallanix.Data.Tests
         static TestServices()
         {
             Directory.CreateDirectory(Folder);
-            SetAppSetting("Redis", Environment.GetEnvironmentVariable("REDIS") ?? "127.0.0.1:6379");
+            SetAppSetting("Redis", Environment.GetEnvironmentVariable("REDIS") ?? "127.0.0.1");
             SetAppSetting("GLMongodbCancellationToken", "30");
         }
 

@@ -33,6 +33,8 @@ namespace Dallanix.Data.Tests
             byte[] bytes = Enumerable.Range(0, 300000).Select(i => (byte)i).ToArray();
             File.WriteAllBytes(slip, bytes);
             Handler().SavePaymentAttachment(slip, "payment/slip.png", 1);
+            // A user with no document is refused before the file is stored.
+            Assert.Throws<Exception>(() => Handler().SavePaymentAttachment(slip, "payment/lost.png", 4));
 
             var reader = new UserLogMongoHandler(new MongoDBContext(TestServices.MongoUrl, db));
             var user = reader.FindUser(1);
@@ -43,10 +45,15 @@ namespace Dallanix.Data.Tests
             Assert.Equal(new[] { "Home", "Home" }, reader.GetTutorialsOfUsers(new List<long> { 1, 9 }).Select(t => t.Name));
 
             var attachment = user.PaymentAttachment.Single();
-            Assert.Equal(("slip.png", bytes.Length), (attachment.FileName, attachment.Length));
+            Assert.Equal(("slip.png", bytes.Length, 255 * 1024), (attachment.FileName, attachment.Length, attachment.ChunkSize));
             var bucket = new GridFSBucket(reader.Context().Database, new GridFSBucketOptions { BucketName = "PaymentAttachments" });
+            Assert.Single(bucket.Find(FilterDefinition<GridFSFileInfo>.Empty).ToList());
             Assert.Equal(bytes, bucket.DownloadAsBytes(attachment.DocId));
             Assert.Equal("Image", bucket.Find(Builders<GridFSFileInfo>.Filter.Eq(f => f.Id, attachment.DocId)).Single().Metadata["ContentType"].AsString);
+
+            // Every entry premium: a subscription gets a new entry, the others stay.
+            Assert.True(Handler().AddSubscriptionByUserId(7, 9));
+            Assert.Equal(new[] { (true, ""), (false, "7") }, reader.FindUser(9).MongoReferralConversion.Select(c => (c.isPremium, c.AddSubscriptionBy)));
         }
 
         [Fact]
@@ -66,6 +73,15 @@ namespace Dallanix.Data.Tests
             Assert.Equal(new string[0], handler.CheckAddSubscriptionByUserId(2));
             Assert.False(handler.AddSubscriptionByUserId(5, 3));
             Assert.Throws<Exception>(() => handler.UpdateUser(3, Builders<UserLog>.Update.Set(u => u.IsSeenUpgradeModal, true)));
+
+            // No conversion list yet: premium is recorded and reported.
+            Assert.True(handler.UpgradePremiumReferralConversion(2));
+            Assert.True(handler.FindUser(2).MongoReferralConversion.Single().isPremium);
+            // An entry with no subscriber list takes the first id; the other entries stay.
+            handler.SaveUser(new UserLog { UserId = 4, MongoReferralConversion = new List<MongoReferralConversion> {
+                new MongoReferralConversion { isPremium = true, ReferTo = "8" }, new MongoReferralConversion { RegisteredByReferral = "R" } } });
+            Assert.True(handler.AddSubscriptionByUserId(5, 4));
+            Assert.Equal(new[] { (true, "8", (string)null), (false, null, "5") }, handler.FindUser(4).MongoReferralConversion.Select(c => (c.isPremium, c.ReferTo, c.AddSubscriptionBy)));
         }
     }
 }

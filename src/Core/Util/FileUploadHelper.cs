@@ -63,6 +63,21 @@ namespace Core.Util
         }
 
         /// <summary>
+        /// Deletes each file from storage, under every sub path: the keys SaveUploadedFile wrote.
+        /// </summary>
+        public static void DeleteUploadedFile(List<UploadedFileInfo> files, FileUploadSettings settings)
+        {
+            string storageFolder = ConfigurationManager.GetAppSetting("S3Folder");
+            foreach (var file in files)
+            {
+                foreach (var subPath in settings.SubPaths)
+                {
+                    File.Delete(Path.Combine(storageFolder, settings.PathPrefix + subPath.Key + file.FileName));
+                }
+            }
+        }
+
+        /// <summary>
         /// Deletes every temp file under the path prefix.
         /// </summary>
         public static void ClearTempFiles(string pathPrefix)

@@ -91,9 +91,8 @@ namespace Dallanix.Data.Handlers.Mongo
                         filter: Builders<CompanyLog>.Filter.Eq(c => c.CompanyId, companyId),
                         update: Builders<CompanyLog>.Update.Set<int>("SignUpType", signUpType),
                         new UpdateOptions { IsUpsert = true });
-                // An upsert that inserts reports ModifiedCount 0, and so does writing the value
-                // already stored, so both return false even though the write went through.
-                return res.IsAcknowledged && res.ModifiedCount > 0;
+                // A match (even with the value already stored) or an upserted insert is success.
+                return res.IsAcknowledged && (res.MatchedCount > 0 || res.UpsertedId != null);
             }
             catch (Exception ex)
             {
@@ -114,7 +113,7 @@ namespace Dallanix.Data.Handlers.Mongo
                         filter: Builders<CompanyLog>.Filter.Eq(c => c.CompanyId, companyId),
                         update: Builders<CompanyLog>.Update.Set<int>("LetCreateDocument", letCreateDocument),
                         new UpdateOptions { IsUpsert = true });
-                return res.IsAcknowledged && res.ModifiedCount > 0;
+                return res.IsAcknowledged && (res.MatchedCount > 0 || res.UpsertedId != null);
             }
             catch (Exception ex)
             {

@@ -121,8 +121,8 @@ namespace Dallanix.Data.Models.Mongo
 
         public int GetHashCode(MongoStatementTransaction obj)
         {
-            // Hashes the day of Date, as Equals compares it.
-            return ((((((unchecked(17) * 23) + obj.Date.Date.GetHashCode()) * 23) + obj.Time.GetHashCode()) * 23 + obj.Amount.GetHashCode()) * 23 + obj.TransactionType.GetHashCode()) * 23 + obj.MnemonicCode.GetHashCode();
+            // Hashes the day of Date, as Equals compares it; a null mnemonic code hashes as 0.
+            return ((((((unchecked(17) * 23) + obj.Date.Date.GetHashCode()) * 23) + obj.Time.GetHashCode()) * 23 + obj.Amount.GetHashCode()) * 23 + obj.TransactionType.GetHashCode()) * 23 + (obj.MnemonicCode == null ? 0 : obj.MnemonicCode.GetHashCode());
 
         }
     }

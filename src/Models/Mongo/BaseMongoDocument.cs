@@ -34,23 +34,20 @@ namespace Dallanix.Data.Models.Mongo
 
         public DateTime ModifiedOn { get; set; }
 
-        /// <summary>
-        /// "mm" in this format is minutes, not month.
-        /// </summary>
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}",
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}",
                        ApplyFormatInEditMode = true)]
         [DataType(DataType.Date)]
         public DateTime PublishedOn { get; set; }
 
         [JsonIgnore]
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}",
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}",
                        ApplyFormatInEditMode = true)]
         [DataType(DataType.Date)]
         public DateTime DocumentDate { get; set; }
 
         public long CreatedBy { get; set; }
 
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}",
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}",
                        ApplyFormatInEditMode = true)]
         [DataType(DataType.Date)]
         public DateTime? ReferenceDate { get; set; }

@@ -29,11 +29,7 @@ namespace Dallanix.Data.Models.Mongo
 
         public int CreditDays { get; set; }
 
-        /// <summary>
-        /// The format uses "mm", which is minutes in .NET, not month, so a date such as 5 March
-        /// renders with the minute value in the middle slot.
-        /// </summary>
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}",
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}",
                        ApplyFormatInEditMode = true)]
         [DataType(DataType.Date)]
         public DateTime DueDate { get; set; }

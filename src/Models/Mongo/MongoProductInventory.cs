@@ -41,15 +41,12 @@ namespace Dallanix.Data.Models.Mongo
         /// </summary>
         public DocumentTypes? DocumentType { get; set; }
 
-        /// <summary>
-        /// In this format string "mm" means minutes, not months.
-        /// </summary>
         [DataType(System.ComponentModel.DataAnnotations.DataType.Date)]
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}", ApplyFormatInEditMode = true)]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}", ApplyFormatInEditMode = true)]
         public DateTime PublishedOn { get; set; }
 
         [DataType(System.ComponentModel.DataAnnotations.DataType.Date)]
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}", ApplyFormatInEditMode = true)]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}", ApplyFormatInEditMode = true)]
         public DateTime DocumentCreatedOn { get; set; }
 
         public int RowIndex { get; set; }
@@ -106,7 +103,7 @@ namespace Dallanix.Data.Models.Mongo
         public bool IsClosedPeriod { get; set; }
 
         [DataType(System.ComponentModel.DataAnnotations.DataType.Date)]
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}", ApplyFormatInEditMode = true)]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}", ApplyFormatInEditMode = true)]
         public DateTime? ClosedPeriodDate { get; set; }
 
         [BsonDefaultValue(0)]

@@ -289,9 +289,8 @@ namespace Dallanix.Data.Models.Mongo
 
                     if(product == null) {
 
-                        // The new product is only added to the ProductList set here; this code
-                        // does not link it to the company's CompanyProduct, so a later line with
-                        // the same name will not find it in the lookup above.
+                        // The new product is linked to the company's CompanyProduct, so a later
+                        // line with the same name finds it in the lookup above.
                         ProductList newProduct = new ProductList()
                         {
                             Name = prod.Name,
@@ -305,6 +304,7 @@ namespace Dallanix.Data.Models.Mongo
                         // read back straight away. A failure partway through leaves the earlier
                         // products already saved.
                         _context.ProductList.Add(newProduct);
+                        myContextCompany.CompanyProduct.Add(new CompanyProduct { CompanyId = myContextCompany.Id, ProductList = newProduct });
                         _context.SaveChanges();
 
                         prod.Id = newProduct.Id;

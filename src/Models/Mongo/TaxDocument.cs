@@ -11,6 +11,7 @@ using Core;
 using Dallanix.Data.Mongo;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Dallanix.Data.Models.Mongo
 {
@@ -74,9 +75,9 @@ namespace Dallanix.Data.Models.Mongo
             return currentDocument;
         }
         /// <summary>
-        /// Matches a case-insensitive substring from Thai and English legal-form markers, so "ABC
-        /// Co.,Ltd" gives Juristic and any name with no marker gives Layperson. A null name throws.
-        /// Short markers such as "rop" can also match inside ordinary words.
+        /// Matches case-insensitive Thai and English legal-form markers, so "ABC Co.,Ltd" gives
+        /// Juristic and any name with no marker gives Layperson. A null name throws. A marker
+        /// next to a Latin letter is part of another word ("rop" in "Property") and does not count.
         /// </summary>
         public static Entity GetVendorEntity(string name)
         {
@@ -101,7 +102,7 @@ namespace Dallanix.Data.Models.Mongo
                         "Foundation",
 
                         "สมาคม",
-                        "Association" }.Any(p => name.ToLower().Contains(p.ToLower())))
+                        "Association" }.Any(p => Regex.IsMatch(name, "(?<![a-z])" + Regex.Escape(p) + "(?![a-z])", RegexOptions.IgnoreCase)))
             {
                 return Entity.Juristic;
             }

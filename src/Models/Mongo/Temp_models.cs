@@ -75,7 +75,7 @@ namespace Dallanix.Data.Models.Mongo
         public DateTime ModifiedOn { get; set; }
 
         [DataType(System.ComponentModel.DataAnnotations.DataType.Date)]
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}", ApplyFormatInEditMode = true)]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}", ApplyFormatInEditMode = true)]
         public DateTime PublishedOn { get; set; }
         public string Branch { get; set; }
 

@@ -21,10 +21,7 @@ namespace Dallanix.Data.Models.PayrollModels
         public string Message { get; set; }
         public string ResponseFileName { get; set; }
 
-        /// <summary>
-        /// "mm" in the format is minutes, not month.
-        /// </summary>
-        [DisplayFormat(DataFormatString = "{0:dd/mm/yyyy}",
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}",
             ApplyFormatInEditMode = true)]
         [DataType(DataType.Date)]
         public DateTime CreatedOn { get; set; }
