@@ -61,6 +61,7 @@ namespace Dallanix.Data.Tests
                 row.Remarks = row.Id == 4 ? "fee" : "Rent";
                 row.IsDelete = row.Id == 2;
                 row.CreatedBy = row.Id == 3 ? 2 : 1;
+                row.Charge = row.Id == 5 ? 12.5m : (decimal?)null;
             }
             Assert.Equal(6, handler.SaveDocument(CreateUpdateMode.Insert, rows));
             return company;
@@ -74,6 +75,8 @@ namespace Dallanix.Data.Tests
             Assert.Equal(3, list.Total);
             Assert.Equal("5,3", Ids(list)); // newest first
             Assert.Equal("Acme", list.List.First().Current.Contact.NameLocal);
+            // A nullable decimal column is searched in its text form.
+            Assert.Equal("5", Ids(handler.GetList(company, new DocumentQuery { Filter = { F("Charge", "2.5") } })));
 
             // An update writes the whole row.
             var fee = new InvoicingEntities().Invoice.AsNoTracking().Single(i => i.Id == 4);

@@ -169,6 +169,8 @@ namespace Dallanix.Data.Tests
                 company.SetDocumentSerialTicket(db, DocumentTypes.WITHHOLDING_TAX, March, 30);
                 date = March;
                 Assert.Equal("WT2024030031", company.InitDocumentSerialTicket(db, DocumentTypes.WITHHOLDING_TAX, ref date, "WithholdingTax"));
+                company.SetDocumentSerialTicketV2(db, DocumentTypes.WITHHOLDING_TAX, March, 40);
+                Assert.Equal("WT2024030041", company.InitDocumentSerialTicket(db, DocumentTypes.WITHHOLDING_TAX, ref date, "WithholdingTax"));
             }
         }
     }

@@ -29,7 +29,7 @@ namespace Dallanix.Data.Tests
         {
             new Invoice { Id = 1, Status = InvoiceStatus.Paid, IsDelete = false, VatRate = 7, ContactId = 10, DocumentSerialNoPrefix = 5, Remarks = "Rent march", Contact = new Contact { NameLocal = "Alpha Co" }, Value = 1250m },
             new Invoice { Id = 2, Status = InvoiceStatus.Awaiting, IsDelete = true, VatRate = 0, ContactId = 10, Remarks = "service FEE", Contact = null },
-            new Invoice { Id = 3, Status = InvoiceStatus.Paid, IsDelete = false, VatRate = 7, ContactId = 20, Remarks = null, Contact = new Contact { NameLocal = "beta" }, Charge = 12.5m },
+            new Invoice { Id = 3, Status = InvoiceStatus.Paid, IsDelete = false, VatRate = 7, ContactId = 20, Remarks = null, Contact = new Contact { NameLocal = "beta" } },
         };
 
         [Fact]
@@ -57,7 +57,6 @@ namespace Dallanix.Data.Tests
         [InlineData("ContactId", "20", "3")]               // long exact
         [InlineData("DocumentSerialNoPrefix", null, "2,3")] // long? null
         [InlineData("Value", "125", "1")]                   // other value type: its text
-        [InlineData("Charge", "2.5", "3")]                  // nullable: null rows skipped
         [InlineData("Contact.NameLocal", "co", "1")]       // dotted: null parent skipped
         [InlineData("bracketstart,bracketend", null, "1,2,3")] // an empty group filters nothing
         public void EachColumnKindMatches(string columns, string value, string expected)
