@@ -419,9 +419,7 @@ namespace Dallanix.Data.Extensions {
 
       // The default selector is required; PublishedOn and DueDate fall back to it when their
       // selector is null.
-      var _t = source.DynamicOrderBy(keySelector);
-
-      return _t;
+      return source.DynamicOrderBy(keySelector);
     }
 
     /// <summary>
