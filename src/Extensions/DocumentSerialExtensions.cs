@@ -921,8 +921,8 @@ namespace Dallanix.Data.Extensions
 
                 // A missing key converts to 0. A value outside the int range throws and is caught,
                 // so it also gives 0.
-                int doc = (int)RedisService.Connect().StringGet(key);
-                return doc == 0 ? 0 : doc + 1;
+                int lastNumber = (int)RedisService.Connect().StringGet(key);
+                return lastNumber == 0 ? 0 : lastNumber + 1;
             }
             catch
             {
