@@ -516,20 +516,20 @@ namespace Dallanix.Data.Extensions
 
         #region Recognition
 
-        public static T CloneAndUpCast<T>(this IMongoDocument b) where T : IMongoDocument, new()
+        public static T CloneAndUpCast<T>(this IMongoDocument source) where T : IMongoDocument, new()
         {
-            T a = new T();
+            T copy = new T();
             // Public instance properties are read from the runtime type of the source. Each one is
             // copied by reference into a property of the same name on the new T.
-            MemberInfo[] memberInfos = b.GetType().GetMembers(BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty);
+            MemberInfo[] memberInfos = source.GetType().GetMembers(BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty);
             for (int i = 0; i < memberInfos.Length; i++)
             {
                 if (memberInfos[i].MemberType == MemberTypes.Property)
                 {
-                    a.GetType().GetProperty(memberInfos[i].Name).SetValue(a, b.GetType().GetProperty(memberInfos[i].Name).GetValue(b, null), null);
+                    copy.GetType().GetProperty(memberInfos[i].Name).SetValue(copy, source.GetType().GetProperty(memberInfos[i].Name).GetValue(source, null), null);
                 }
             }
-            return a;
+            return copy;
         }
 
         public static DateTime? GetRunningModifiedOn(this Type entityType, CompanyPreferences companyPreferences)
