@@ -18,7 +18,7 @@ namespace Dallanix.Data
         /// </summary>
         public void Dispose()
         {
-            ((IDisposable)_context).Dispose();
+            _context.Dispose();
         }
         public AddressMongoDataHandler(IMongoDBContext db)
         {

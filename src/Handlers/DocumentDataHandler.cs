@@ -405,7 +405,7 @@ namespace Dallanix.Data.Handlers
 
             if (_searchQuery != null)
             {
-                query = (_searchQuery as DocumentQuery).Filter(query);
+                query = _searchQuery.Filter(query);
             } 
 
             return query;
@@ -432,7 +432,7 @@ namespace Dallanix.Data.Handlers
             {
                 //Reset Skip
                 _searchQuery.Range = 0;
-                query = (_searchQuery as DocumentQuery).Filter(query);
+                query = _searchQuery.Filter(query);
             }
 
             return query;

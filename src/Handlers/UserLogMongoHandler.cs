@@ -28,7 +28,7 @@ namespace Dallanix.Data.Handlers
 
         public void Dispose()
         {
-            ((IDisposable)_context).Dispose();
+            _context.Dispose();
         }
 
         public UserLogMongoHandler(string connectionstring, string databaseName)

@@ -16,7 +16,7 @@ namespace Dallanix.Data.Handlers
         IMongoDBContext _context = null;
         public void Dispose()
         {
-            ((System.IDisposable)_context).Dispose();
+            _context.Dispose();
         }
         public UserSettingMongoDataHandler(IMongoDBContext db)
         {
