@@ -132,13 +132,13 @@ namespace Dallanix.Data.Handlers
 
         public List<BookOfAccount> FindList(FilterDefinition<BookOfAccount> filter, int limitRow = 0)
         {
-            var jobOnlineConnection = _context.Database.GetCollection<BookOfAccount>(MongoDBCollection.BookOfAccounts.ToString());
+            var collection = _context.Database.GetCollection<BookOfAccount>(MongoDBCollection.BookOfAccounts.ToString());
             // A limitRow of zero or less returns every match.
             if (limitRow > 0)
             {
-                return jobOnlineConnection.Find(filter).Limit(limitRow).ToList();
+                return collection.Find(filter).Limit(limitRow).ToList();
             }
-            return jobOnlineConnection.Find(filter).ToList();
+            return collection.Find(filter).ToList();
         }
 
         public List<BookOfAccount> SumChartOfAccount(long companyId, DateTime startDate, DateTime endDate, params long[] excludeJournalEntryId)
@@ -187,7 +187,7 @@ namespace Dallanix.Data.Handlers
             // of each group carries the account's closing balance on or before fiscalYearEnd.
             var sort = Builders<BookOfAccount>.Sort.Descending(s => s.PostedDate).Descending(s => s.ApprovedOn).Descending(s => s.JournalEntryId).Descending(s => s.RowNumber);
 
-            var test = collection.Aggregate()
+            return collection.Aggregate()
                   .Match(filter)
                   .Sort(sort)
                   .Group(g => new { groupChartOfAccount = g.ChartOfAccountId }, s => new
@@ -204,7 +204,6 @@ namespace Dallanix.Data.Handlers
                       JournalEntryId = r.JournalEntryId,
                       RowNumber = r.RowNumber
                   }).ToList();
-            return test;
         }
 
         public bool SaveBookOfAccount(params BookOfAccount[] _items)
@@ -471,11 +470,11 @@ namespace Dallanix.Data.Handlers
 
                     List<WriteModel<BookOfAccount>> bulk = new List<WriteModel<BookOfAccount>>();
                     var insertOne = new InsertOneModel<BookOfAccount>(bookOfAccountSort[i]);
-                    var insertMany = new UpdateManyModel<BookOfAccount>(
+                    var updateMany = new UpdateManyModel<BookOfAccount>(
                       filterUpdate, updateBalance);
 
                     bulk.Add(insertOne);
-                    bulk.Add(insertMany);
+                    bulk.Add(updateMany);
 
                     // The bulk write is cancelled after the configured delay in seconds; the
                     // insert and the shift are sent together in one BulkWrite, which is not a
@@ -554,9 +553,9 @@ namespace Dallanix.Data.Handlers
                         builder.Eq(eq => eq.PostedDate, postedDate) & builder.Gt(eq => eq.ApprovedOn, approvedOn) |
                         builder.Eq(eq => eq.PostedDate, postedDate) & builder.Eq(eq => eq.ApprovedOn, approvedOn) & builder.Gt(eq => eq.JournalEntryId, journalEntryId));
                     var updateBalance = Builders<BookOfAccount>.Update.Inc(b => b.Balance, value);
-                    var insertManyPrev = new UpdateManyModel<BookOfAccount>(
+                    var updateManyPrev = new UpdateManyModel<BookOfAccount>(
                       filterUpdate, updateBalance);
-                    bulkPrev.Add(insertManyPrev);
+                    bulkPrev.Add(updateManyPrev);
 
                     using var ctsPrev = new CancellationTokenSource(_cancellationTokenDelay);
                     var ctPrev = ctsPrev.Token;
@@ -634,9 +633,9 @@ namespace Dallanix.Data.Handlers
                 // their running balances.
                 var updateBalance = Builders<BookOfAccount>.Update.Inc(b => b.Balance, -value);
                 List<WriteModel<BookOfAccount>> bulk = new List<WriteModel<BookOfAccount>>();
-                var insertOne = new UpdateManyModel<BookOfAccount>(
+                var updateMany = new UpdateManyModel<BookOfAccount>(
                   filter, updateBalance);
-                bulk.Add(insertOne);
+                bulk.Add(updateMany);
 
                 // The row itself is marked Deleted rather than removed, so every query that
                 // filters on status above Deleted leaves it out.
