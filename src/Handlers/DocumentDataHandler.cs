@@ -30,7 +30,7 @@ namespace Dallanix.Data.Handlers
         {
             // Context() must return an InvoicingEntities instance, or this cast throws
             // InvalidCastException.
-            var buffer = (InvoicingEntities)Context();
+            var db = (InvoicingEntities)Context();
             var rowAffected = 0;
 
             foreach (var item in items)
@@ -38,15 +38,15 @@ namespace Dallanix.Data.Handlers
                 if (_mode == CreateUpdateMode.Insert)
                 {
                     // Create
-                    buffer.Set<T>().Add(item);
+                    db.Set<T>().Add(item);
                 }
                 else
                 {
                     // Update
-                    buffer.Entry(item);
+                    db.Entry(item);
                     // Marking the entry Modified attaches the detached item and makes every mapped
                     // column part of the UPDATE, not only the changed ones.
-                    buffer.Entry(item).State = System.Data.Entity.EntityState.Modified;
+                    db.Entry(item).State = System.Data.Entity.EntityState.Modified;
                 }
             }
 
@@ -54,7 +54,7 @@ namespace Dallanix.Data.Handlers
             {
                 // The result counts the entity rows Entity Framework wrote, which may differ from
                 // items.Length.
-                rowAffected = buffer.SaveChanges();
+                rowAffected = db.SaveChanges();
             }
             catch (Exception e)
             {

@@ -39,8 +39,8 @@ namespace Dallanix.Data.Handlers
             {
                 // Comparing as int keeps the filter translatable by Entity Framework; a null
                 // status applies no status filter.
-                var prorate = (int)status;
-                result = result.Where(a => (int)a.Status == prorate);
+                var statusValue = (int)status;
+                result = result.Where(a => (int)a.Status == statusValue);
             }
 
             if (documentTypes.HasValue)
