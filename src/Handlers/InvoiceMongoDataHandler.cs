@@ -216,11 +216,11 @@ namespace Dallanix.Data.Handlers
         {
             var _cursor = GetInformalCursor(DocumentIds).ToList();
 
-            var ProductTempList = _cursor.Select(ob => ob.Items);
-            List<ExpenseItem> _ProductList = new List<ExpenseItem>();
-            foreach (List<ExpenseItem> _Productitemlist in ProductTempList)
-                _ProductList.AddRange(_Productitemlist);
-            return _ProductList;
+            var itemLists = _cursor.Select(ob => ob.Items);
+            List<ExpenseItem> _itemList = new List<ExpenseItem>();
+            foreach (List<ExpenseItem> _documentItems in itemLists)
+                _itemList.AddRange(_documentItems);
+            return _itemList;
         }
 
         /// <summary>

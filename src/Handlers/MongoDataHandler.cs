@@ -69,9 +69,7 @@ namespace Dallanix.Data.Handlers
 
             //Execute query where find
 
-            var Result = collection.Find(_query);            
-
-            return Result;
+            return collection.Find(_query);
         }
 
         public MongoDB.Driver.IMongoCollection<TDocument> GetCollection()

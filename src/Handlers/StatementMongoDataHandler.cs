@@ -164,11 +164,11 @@ namespace Dallanix.Data.Handlers
         /// </summary>
         public List<MongoStatementTransaction> GetProductsInDocuments(List<ObjectId> DocumentIds)
         {
-            var productEntities = GetCursor(DocumentIds).ToList().Select(ob => ob.Transactions);
+            var transactionLists = GetCursor(DocumentIds).ToList().Select(ob => ob.Transactions);
 
             List<MongoStatementTransaction> _result = new List<MongoStatementTransaction>();
 
-            foreach (var item in productEntities)
+            foreach (var item in transactionLists)
             {
                 _result.AddRange(item.ToList<MongoStatementTransaction>());
             }
