@@ -34,10 +34,10 @@ namespace Dallanix.Data
         public decimal? Charge { get; set; }
 
         /// <summary>
-        /// 2147483647 is int.MaxValue, so the length is effectively unbounded, unlike the
+        /// The int.MaxValue length is effectively unbounded, unlike the
         /// 255-character string columns.
         /// </summary>
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string CheckBankId { get; set; }
 
         public DateTime? CheckDatePaid { get; set; }
@@ -136,7 +136,7 @@ namespace Dallanix.Data
 
         public decimal? Tax { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string TransferBankId { get; set; }
 
         public long? BankAccountId { get; set; }

@@ -113,7 +113,7 @@ namespace Dallanix.Data
         /// <summary>
         /// int.MaxValue length, effectively unbounded.
         /// </summary>
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string TransferBankId { get; set; }
 
         [DefaultValue(0)]
