@@ -91,7 +91,7 @@ namespace Dallanix.Data.Tests
         public void SetNumberMovesTheCounterAndRedisHoldsTheLastNumber()
         {
             using (var db = TestServices.NewDatabase())
-            using (var redis = ConnectionMultiplexer.Connect("127.0.0.1:6379"))
+            using (var redis = ConnectionMultiplexer.Connect(Core.Util.ConfigurationManager.GetAppSetting("Redis") + ":6379"))
             {
                 int number;
                 var company = NewCompany(db, RunningNumberType.ByYear);
