@@ -158,7 +158,7 @@ namespace Dallanix.Data.Tests
             return new InvoicingEntities();
         });
 
-        // J4, as the range builders and DocumentQueryExtensions.Sort use it, through EF on the stand-in. Invoice 1: published 3 Jan, due 1 Feb, unpaid; 2: 1 Jan, due 1 Mar, paid 20 Jan; 3: 2 Jan, no due date, paid 10 Jan.
+        // DateType, as the range builders and DocumentQueryExtensions.Sort use it, through EF on the stand-in. Invoice 1: published 3 Jan, due 1 Feb, unpaid; 2: 1 Jan, due 1 Mar, paid 20 Jan; 3: 2 Jan, no due date, paid 10 Jan.
         static readonly Lazy<InvoicingEntities> DateTypeRows = new Lazy<InvoicingEntities>(() =>
         {
             var db = TestServices.NewDatabase();
