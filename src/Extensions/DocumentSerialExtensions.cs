@@ -133,9 +133,8 @@ namespace Dallanix.Data.Extensions
 
             // The cache holds one less than the procedure's result because
             // GetDocumentSerialFromRedis adds one on read. A result of 15 is stored as 14 and read
-            // back as 15. Withholding tax and inventory adjustments are cached under the ByMonth
-            // key that InitDocumentSerialTicket reads for them.
-            SetDocumentSerialToRedis(CurrentCompany, DocType, DocumentDate, DocType == DocumentTypes.WITHHOLDING_TAX || DocType == DocumentTypes.ADJUST_INVENTORY ? RunningNumberType.ByMonth : CurrentCompany.CompanyPreferences.RunningNumberType, lastRunningNumber - 1);
+            // back as 15.
+            SetDocumentSerialToRedis(CurrentCompany, DocType, DocumentDate, _cachedRunningNumberType(CurrentCompany, DocType), lastRunningNumber - 1);
         }
         /// <summary>
         /// Same job as SetDocumentSerialTicket, but through dbo.GenerateDocumentSerial4. That
@@ -175,7 +174,16 @@ namespace Dallanix.Data.Extensions
 
             // The minus one keeps the same convention as SetDocumentSerialTicket, so the next
             // cache read yields the procedure's value, under the same key as SetDocumentSerialTicket.
-            SetDocumentSerialToRedis(currentCompany, documentType, documentDate, documentType == DocumentTypes.WITHHOLDING_TAX || documentType == DocumentTypes.ADJUST_INVENTORY ? RunningNumberType.ByMonth : currentCompany.CompanyPreferences.RunningNumberType, lastRunningNumber - 1);
+            SetDocumentSerialToRedis(currentCompany, documentType, documentDate, _cachedRunningNumberType(currentCompany, documentType), lastRunningNumber - 1);
+        }
+        /// <summary>
+        /// The running type whose Redis key a set serial is cached under: withholding tax and
+        /// inventory adjustments under the ByMonth key that InitDocumentSerialTicket reads for them,
+        /// other documents under the company's own.
+        /// </summary>
+        private static RunningNumberType _cachedRunningNumberType(Company CurrentCompany, DocumentTypes DocType)
+        {
+            return DocType == DocumentTypes.WITHHOLDING_TAX || DocType == DocumentTypes.ADJUST_INVENTORY ? RunningNumberType.ByMonth : CurrentCompany.CompanyPreferences.RunningNumberType;
         }
         public static void GetRecentDocumentSerialTicket(this Company CurrentCompany, InvoicingEntities db, DocumentTypes DocType, RunningNumberType DocumentRunningType, DateTime DocumentDate, long? DocumentSerialNoPrefix = null)
         {
